@@ -1,0 +1,300 @@
+using System;
+using System.Text;
+using System.Net;
+using System.Net.Sockets;
+using System.Windows.Forms;
+using System.Threading;
+using SydaLia.Parameters;
+using SydaLia.Protocols;
+
+namespace SydaLia.Connections
+{
+    public class ConnectionTCP : Connection
+    {
+
+        #region Member Variables
+
+        private ConnectionParamsTCP tcpParams;
+
+        private bool _isConnected = false;
+
+        public TcpClient tcpSock;
+        public IPEndPoint iep;
+
+        int localPort = 0;
+
+        private byte[] _answer = new byte[0];
+
+        private int _packetSize = 50;
+
+        public int PacketSize {
+            get
+            {
+                return _packetSize;
+
+            }
+            set
+            {
+                _packetSize = value;
+            }
+            
+        }  
+    #endregion
+
+        public override ConnectionParams getConnectionParams()
+        {
+            return this.tcpParams;
+        }
+        public override void addConnectionParams(ConnectionParams param)
+        {
+            try
+            {
+                this.tcpParams = (ConnectionParamsTCP)param;
+                if (!isParametersValid(tcpParams))
+                    throw new Exception("There are incorrect parameters");
+           
+                this.iep = new IPEndPoint(tcpParams.ipAddress, tcpParams.port);
+            }
+            catch
+            {
+                throw new Exception("Problem was ocurred adding parameters");
+            }
+        }
+
+        private bool isParametersValid(ConnectionParamsTCP tcpParams)
+        {
+            bool valid = true;
+
+            return valid;
+        }
+
+        #region Connection Override
+        public override void Connect()
+        {
+            try
+            {
+                this.tcpSock = new TcpClient();
+                this.tcpSock.BeginConnect(this.iep.Address, this.iep.Port, ConnectCallback, null);
+                this._isConnected = true;
+            }
+            catch (Exception ex)
+            {
+                _isConnected = false;
+                Console.WriteLine("Error: Connect(): " + ex.Message);
+            }
+        }
+
+        private void ConnectCallback(IAsyncResult result)
+        {
+            try
+            {
+                this.tcpSock.EndConnect(result);
+                NetworkStream NetStream = this.tcpSock.GetStream();
+                byte[] TCPBuffer = new byte[this.tcpSock.ReceiveBufferSize];
+                //Just start reading asyncronically
+                NetStream.BeginRead(TCPBuffer, 0, TCPBuffer.Length, TCP_OnReceive, TCPBuffer);
+            }
+            catch (Exception e)
+            {
+                _isConnected = false;
+                Console.WriteLine("TCP Error " + e.Message);
+            }
+        }
+
+        private void TCP_OnReceive(System.IAsyncResult result)
+        {
+            if (_isConnected == false)
+                return;
+            int read;
+            NetworkStream NetStream;
+            try
+            {
+                NetStream = tcpSock.GetStream();
+                //Read will attempt to read the entire packet.
+                read = NetStream.EndRead(result);
+            }
+            catch
+            {
+                return;
+            }
+            if (read == 0)
+            {
+                //No Error but connection closed.
+                MessageBox.Show("The connection has been closed!");
+                return;
+            }
+            //getbuffer
+            byte[] TCPBuffer = result.AsyncState as byte[];
+
+            if (protocol.data_type == Protocol.DATA_TYPE.READ_LINE)
+            {
+                string msg = System.Text.Encoding.ASCII.GetString(TCPBuffer, 0, read);
+            
+                ParseData(msg.ToString());
+                Array.Resize(ref _answer, read);
+                Array.Copy(TCPBuffer, _answer, read);
+            }
+            else
+            {
+                int n = _answer.Length;
+
+                Array.Resize(ref _answer, (n + read));
+
+                Array.Copy(TCPBuffer, 0, _answer, n, read);
+
+
+                ParseData(ref _answer);
+            }
+            Console.WriteLine("READ: " + Encoding.ASCII.GetString(TCPBuffer, 0, read));
+            //Keep Readers Reading
+            NetStream.BeginRead(TCPBuffer, 0, TCPBuffer.Length, TCP_OnReceive, TCPBuffer);
+        }
+
+
+        public override void Disconnect()
+        {
+            try
+            {
+                this._isConnected = false;
+                this.tcpSock.Client.Shutdown(SocketShutdown.Both);
+                this.tcpSock.Close();
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("Error: Disconnect(): " + ex.ToString());
+            }
+        }
+
+        public override bool isConnected()
+        {
+            return this._isConnected;
+        }
+
+        public override void Send(string data)
+        {
+            byte[] returndata = Encoding.ASCII.GetBytes(data);
+            Send(returndata);
+        }
+
+        public override string SendWaitResponse(string data)
+        {
+            return SendWaitResponse(data, tcpParams.ResponseBufferWaitInSeconds);
+        }
+
+
+        public override string SendWaitResponse(string data, long waitForResponseSeconds)
+        {
+            return SendWaitResponse(data, "OK", tcpParams.ResponseBufferWaitInSeconds);
+        }
+
+        public override string SendWaitResponse(string data, string responseString)
+        {
+            return SendWaitResponse(data, responseString, tcpParams.ResponseBufferWaitInSeconds);
+        }
+
+
+        public override void Send(byte[] data)
+        {
+            try
+            {
+                NetworkStream NetStream = this.tcpSock.GetStream();
+                NetStream.BeginWrite(data, 0, data.Length, this.WriteCallback, null);
+
+            }
+            catch
+            {
+
+            }
+            Console.WriteLine("Send " + Encoding.ASCII.GetString(data, 0, data.Length));
+        }
+
+        private void WriteCallback(IAsyncResult result)
+        {
+            NetworkStream NetStream = this.tcpSock.GetStream();
+            NetStream.EndWrite(result);
+        }
+
+        public override void ParseData(string data)
+        {
+            protocol.parseData(data);
+        }
+
+        public override void ParseData(ref byte[] data)
+        {
+            protocol.parseData(ref data);
+        }
+        #endregion
+
+
+        public override bool ping()
+        {
+            bool received = false;
+            protocol.handShakeReceived = false; 
+            SendCommand("HANDSHAKE", true);
+            Thread.Sleep(500);
+
+            int retry = 5;
+            while (retry > 0)
+            {
+                retry--;
+                if (protocol.handShakeReceived == true)
+                {
+                    received = true;
+                    break;
+                }
+                Thread.Sleep(500);
+                SendCommand("HANDSHAKE", true);
+            }
+
+
+
+
+            if (received == true)
+            {
+                Console.WriteLine("Handcheck Received");
+                _isConnected = true;
+                if (Connected != null)
+                {
+                    Connected();
+                }
+            }
+            else
+            {
+                Console.WriteLine("Handcheck NOT Received TIME OUT");
+                _isConnected = false;
+                if (ConnectionError != null)
+                {
+                    ConnectionError();
+                }
+            }
+
+            return received;
+        }
+
+        public override bool isSecure()
+        {
+            bool isSecure = false;
+
+            Send(protocol.security());
+
+            int retry = 5;
+            while (retry > 0)
+            {
+                retry--;
+                if (protocol.securityReceived != Protocol.SECURITY.NONE)
+                {
+                    break;
+                }
+                Thread.Sleep(500);
+            }
+
+            isSecure = (protocol.securityReceived == Protocol.SECURITY.ON);
+            return isSecure;
+        }
+
+        public event ConnectionErrorHandler ConnectionError;
+        public event ConnectedHandler Connected;
+
+    }
+
+}

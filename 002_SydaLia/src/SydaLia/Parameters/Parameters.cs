@@ -1,0 +1,10 @@
+using SydaLia.Protocols;
+
+namespace SydaLia.Parameters
+{
+    public enum CONNECTION_TYPE
+    {
+        UDP, TCP, USB, SERIAL
+    }
+
+}
