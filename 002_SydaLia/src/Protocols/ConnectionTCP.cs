@@ -89,10 +89,8 @@ namespace SydaLia.Connections
             try
             {
                 this.tcpSock.EndConnect(result);
-                NetworkStream NetStream = this.tcpSock.GetStream();
-                byte[] TCPBuffer = new byte[this.tcpSock.ReceiveBufferSize];
                 //Just start reading asyncronically
-                NetStream.BeginRead(TCPBuffer, 0, TCPBuffer.Length, TCP_OnReceive, TCPBuffer);
+                ReceiveData();
             }
             catch (Exception e)
             {
@@ -184,7 +182,7 @@ namespace SydaLia.Connections
 
         public override string SendWaitResponse(string data, long waitForResponseSeconds)
         {
-            return SendWaitResponse(data, "OK", tcpParams.ResponseBufferWaitInSeconds);
+            return SendWaitResponse(data, "OK", waitForResponseSeconds);
         }
 
         public override string SendWaitResponse(string data, string responseString)
@@ -192,6 +190,148 @@ namespace SydaLia.Connections
             return SendWaitResponse(data, responseString, tcpParams.ResponseBufferWaitInSeconds);
         }
 
+
+        public override string SendWaitResponse(string data, string responseString, long waitForResponseSeconds)
+        {
+            _answer = new byte[0];
+            Send(data);
+            DateTime dEnd = DateTime.Now.AddSeconds(waitForResponseSeconds);
+            while (dEnd > DateTime.Now)
+            {
+                string answerString = Encoding.ASCII.GetString(_answer);
+                if (_answer.Length > 0 && (answerString.Contains(responseString) || answerString.Contains("READY") ||
+                    answerString.Contains("ERR") || answerString.Contains("OK\r")))
+                {
+                    break;
+                }
+                Thread.Sleep(10);
+            }
+
+            if (_answer.Length == 0)
+            {
+                Console.WriteLine("TCP Response Time Out");
+                return "ERROR Time out";
+            }
+
+            return Encoding.ASCII.GetString(_answer);
+        }
+
+        public override byte[] SendWaitResponseBuffer(string data)
+        {
+            _answer = new byte[0];
+            protocol.data_type = Protocol.DATA_TYPE.READ_BYTES;
+            Send(data);
+
+            DateTime dEnd = DateTime.Now.AddSeconds(tcpParams.ResponseBufferWaitInSeconds);
+            while ((_answer.Length == 0 || tcpSock.Available > 0) && dEnd > DateTime.Now)
+            {
+                Thread.Sleep(100);
+            }
+
+            if (_answer.Length == 0)
+            {
+                Console.WriteLine("TCP Response Time Out");
+            }
+
+            protocol.data_type = Protocol.DATA_TYPE.READ_LINE;
+            return _answer;
+        }
+
+        /// <summary>
+        /// Frames one file packet: packet number hi/lo, length hi/lo, data, 0, 0
+        /// </summary>
+        private byte[] FilePacket(byte[] data, int position, int packetNum)
+        {
+            int packetLength = Math.Min(_packetSize, data.Length - position);
+            byte[] packet = new byte[packetLength + 6];
+            packet[0] = (byte)(packetNum / 256);
+            packet[1] = (byte)(packetNum % 256);
+            packet[2] = (byte)((packetLength + 2) / 256);
+            packet[3] = (byte)((packetLength + 2) % 256);
+            Array.Copy(data, position, packet, 4, packetLength);
+            return packet;
+        }
+
+        private string WaitAnswer(long waitForResponseSeconds)
+        {
+            DateTime dEnd = DateTime.Now.AddSeconds(waitForResponseSeconds);
+            while (_answer.Length == 0 && dEnd > DateTime.Now)
+            {
+                Thread.Sleep(10);
+            }
+            return Encoding.ASCII.GetString(_answer);
+        }
+
+        public override string SendFileWaitResponse(byte[] data)
+        {
+            string answer = string.Empty;
+            int packetNum = 0;
+            for (int position = 0; position < data.Length && !cancelFileSend; position += _packetSize)
+            {
+                byte[] packet = FilePacket(data, position, ++packetNum);
+                _answer = new byte[0];
+                int tryNum = 3;
+                do
+                {
+                    Console.WriteLine("Sending Packet : " + packetNum);
+                    Send(packet);
+                    answer = WaitAnswer(5);
+                }
+                while (answer.Length == 0 && --tryNum > 0);
+
+                if (answer.Length == 0)
+                {
+                    Console.WriteLine("TCP Response Time Out - STOP SENDING");
+                    callFilePacketWasSend(0, 0, "TCP Response Time Out");
+                    return "Time Out";
+                }
+                if (answer.Contains("ERR"))
+                {
+                    callFilePacketWasSend(0, 0, answer.Substring(answer.IndexOf("ERR")));
+                    return answer;
+                }
+                callFilePacketWasSend(packetNum, data.Length / (_packetSize + 6), null);
+            }
+            return answer;
+        }
+
+        public override string SendEDIDFileWaitResponse(byte[] data)
+        {
+            int packetNum = 0;
+            for (int position = 0; position < data.Length; position += _packetSize)
+            {
+                _answer = new byte[0];
+                Send(FilePacket(data, position, ++packetNum));
+                string answer = WaitAnswer(tcpParams.ResponseWaitInSeconds);
+                if (answer.Length == 0)
+                {
+                    Console.WriteLine("TCP Response Time Out");
+                }
+                if (answer.Contains("Err"))
+                {
+                    return answer;
+                }
+            }
+            return WaitAnswer(tcpParams.ResponseWaitInSeconds);
+        }
+
+        public override void ReceiveData()
+        {
+            byte[] TCPBuffer = new byte[this.tcpSock.ReceiveBufferSize];
+            this.tcpSock.GetStream().BeginRead(TCPBuffer, 0, TCPBuffer.Length, TCP_OnReceive, TCPBuffer);
+        }
+
+        public override string Read()
+        {
+            return Encoding.ASCII.GetString(_answer);
+        }
+
+        public override byte[] ReadBytes(int len)
+        {
+            byte[] buffer = new byte[Math.Min(len, _answer.Length)];
+            Array.Copy(_answer, buffer, buffer.Length);
+            return buffer;
+        }
 
         public override void Send(byte[] data)
         {

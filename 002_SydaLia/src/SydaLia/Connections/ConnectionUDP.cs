@@ -414,6 +414,23 @@ namespace SydaLia.Connections
             }
         }
 
+        public override void ReceiveData()
+        {
+            udpSock.BeginReceive(new AsyncCallback(UDP_OnReceive), null);
+        }
+
+        public override string Read()
+        {
+            return System.Text.Encoding.ASCII.GetString(_answer);
+        }
+
+        public override byte[] ReadBytes(int len)
+        {
+            byte[] buffer = new byte[Math.Min(len, _answer.Length)];
+            Array.Copy(_answer, buffer, buffer.Length);
+            return buffer;
+        }
+
         public override void ParseData(string data)
         {
             protocol.parseData(data);

@@ -54,7 +54,7 @@ namespace SydaLia.Protocols
                 pars += parameterList[index] + " ";
             }
             pars = pars.Substring(0, pars.Length - 1);
-            return cmd + pars + "\r";
+            return cmd + " " + pars + "\r";
         }
 
         public override string GetCommand(string commandName, string[] parameterList, bool isGet, bool isRequest,

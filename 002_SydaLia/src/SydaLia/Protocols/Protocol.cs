@@ -1,14 +1,5 @@
 namespace SydaLia.Protocols
 {
-    public enum ProtocolName
-    {
-        P3000,
-        PTeltavex,
-        PTeltavex728,
-        PTeltavex747,
-        P2000
-    }
-
     #region Protocol Abstract class
 
     public abstract class Protocol

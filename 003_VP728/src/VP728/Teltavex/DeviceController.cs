@@ -28,7 +28,7 @@ namespace Teltavex
         private bool refreshPIP = false;
         private bool refreshInputview = false;
         private bool refreshVolumeview = false;
-        private WindowManager myWindowManger;
+        private WindowsManager.WindowManager myWindowManger;
         private KPushLabelList myInputList;
         
 
@@ -49,7 +49,7 @@ namespace Teltavex
 
         #region Public Functions
 
-        public DeviceController(Connection connect, ref WindowManager windowManger, ref KPushLabelList inputList, ref KToolStripButton freezebtn, ref KToolStripButton visiblebtn)
+        public DeviceController(Connection connect, ref WindowsManager.WindowManager windowManger, ref KPushLabelList inputList, ref KToolStripButton freezebtn, ref KToolStripButton visiblebtn)
         {
             myConnect = connect;
             myWindowManger = windowManger;
@@ -58,8 +58,8 @@ namespace Teltavex
             myVisibleBtn = visiblebtn;
 
             mySetup = new DeviceSetup(2, 9);
-            myWindowManger.ChannelChanged += new WindowManager.ChannelChangedHandler(deviceController_ChannelChanged);
-            myWindowManger.SettingsChanged += new WindowManager.SettingsChangedHandler(deviceController_SettingsChanged);
+            myWindowManger.ChannelChanged += new WindowsManager.WindowManager.ChannelChangedHandler(deviceController_ChannelChanged);
+            myWindowManger.SettingsChanged += new WindowsManager.WindowManager.SettingsChangedHandler(deviceController_SettingsChanged);
             refreshTimer.Interval = 2000;
             refreshTimer.Tick += new EventHandler(refreshTimer_Tick);
         }
@@ -894,7 +894,7 @@ namespace Teltavex
                             mySetup.CustomZoom = Convert.ToInt32(coord[3]);
                         break;
                     case "MUTE":
-                        mySetup.Audio_Mute = Convert.ToBoolean(coord[3]);
+                        mySetup.Audio_Mute = Convert.ToBoolean(Convert.ToInt32(coord[3]));
                         refreshVolumeview = true;
                         break;
                     case "INPUT_VOLUME":

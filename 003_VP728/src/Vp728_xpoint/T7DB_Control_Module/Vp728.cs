@@ -210,6 +210,12 @@ namespace Teltavex
 
         }
 
-
+        /// <summary>
+        /// Returns the first key holding the value; throws when there is none
+        /// </summary>
+        internal static TKey FindKeyByValue<TKey, TValue>(Dictionary<TKey, TValue> dictionary, TValue value)
+        {
+            return dictionary.First(pair => pair.Value.Equals(value)).Key;
+        }
     }
 }

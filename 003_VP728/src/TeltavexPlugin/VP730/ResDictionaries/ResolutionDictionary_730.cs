@@ -179,5 +179,9 @@ namespace Teltavex
 		  { 99, new Size(0,  0)   }
 		};
 
+		private static TKey FindKeyByValue<TKey, TValue>(Dictionary<TKey, TValue> dictionary, TValue value)
+		{
+			return ResolutionDictionary.FindKeyByValue(dictionary, value);
+		}
 	}
 }

@@ -1,5 +1,3 @@
-using Devices;
-using SydaLia.CommDevices;
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -825,7 +823,7 @@ namespace Teltavex
             {
                 try
                 {
-                    SydaLia.CycleSender.CycleSender cycleSender = connect.CycleSender;
+                    SydaLia.Connections.Connection._CycleSender cycleSender = connect.CycleSender;
 
                     cycleSender.setEnable(false);
 

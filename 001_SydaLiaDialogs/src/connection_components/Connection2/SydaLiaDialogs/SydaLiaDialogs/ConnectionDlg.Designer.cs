@@ -325,6 +325,7 @@ namespace SydaLiaDialogs
             this.ShowTitleIcon = false;
             this.Text = "Connection Method";
             this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.ConnectionDlg_FormClosed);
+            this.Load += new System.EventHandler(this.ConnectionDlg_Load);
             this.Controls.SetChildIndex(this.btn_connect, 0);
             this.Controls.SetChildIndex(this.btn_cancel, 0);
             this.Controls.SetChildIndex(this.pnl_serial, 0);

@@ -49,7 +49,7 @@ namespace SydaLiaDialogs
         /// <summary>
         /// A property indicating which protocol to use for the created connection.
         /// </summary>
-        public ProtocolName protocol = ProtocolName.P3K;
+        public ProtocolName protocol = ProtocolName.P3000;
 
         /// <summary>
         /// If true, returns all potential errors. The default is to return all errors
@@ -92,13 +92,13 @@ namespace SydaLiaDialogs
                 cmbxSerialPort.Items.Add(port);
             }
 
-            tb_udpAddress.EditText = SydaLiaDialogs.Properties.Settings.Default.udpAddress;
-            tb_udpPort.EditText = SydaLiaDialogs.Properties.Settings.Default.udpPort;
-            cmbxSerialPort.Text = SydaLiaDialogs.Properties.Settings.Default.serialPort;
-            cmbxSerialBaudRate.Text = SydaLiaDialogs.Properties.Settings.Default.serialBaud;
-            cmbUSBPorts.Text = SydaLiaDialogs.Properties.Settings.Default.usbPort;
+            tb_udpAddress.EditText = SydaLia.Properties.Settings.Default.udpAddress;
+            tb_udpPort.EditText = SydaLia.Properties.Settings.Default.udpPort;
+            cmbxSerialPort.Text = SydaLia.Properties.Settings.Default.serialPort;
+            cmbxSerialBaudRate.Text = SydaLia.Properties.Settings.Default.serialBaud;
+            cmbUSBPorts.Text = SydaLia.Properties.Settings.Default.usbPort;
 
-            string selection = SydaLiaDialogs.Properties.Settings.Default.connectionSelected;
+            string selection = SydaLia.Properties.Settings.Default.connectionSelected;
             rbnEthernet.Checked = selection.Equals("UDP") ? true : false;
             rbnUSB.Checked = selection.Equals("USB") ? true : false;
             rbnSerial.Checked = selection.Equals("RS232") ? true : false;
@@ -236,7 +236,7 @@ namespace SydaLiaDialogs
                 {
                     paramterSerial.Port = this.cmbxSerialPort.Text;
                     paramterSerial.baud = Int32.Parse(this.cmbxSerialBaudRate.Text);
-                    paramterSerial.connection_type = CONNECTION_TYPE.RS232;
+                    paramterSerial.connection_type = CONNECTION_TYPE.SERIAL;
                 }
                 p = paramterSerial;
 
@@ -280,21 +280,21 @@ namespace SydaLiaDialogs
             //set the protocol before activating the connection
             switch (protocol)
             {
-                case ProtocolName.P3K:
+                case ProtocolName.P3000:
                     Protocol3000 p3 = new Protocol3000();
                     connect.protocol = p3;
                     break;
-                case ProtocolName.Luments:
+                case ProtocolName.PTeltavex:
                     ProtocolLuments luments = new ProtocolLuments();
                     connect.protocol = luments;
                     break;
-                case ProtocolName.P2K:
+                case ProtocolName.P2000:
                     Protocol2000 p2 = new Protocol2000();
                     p2.dataReceived += new Protocol2000.dataReceivedHandler(protocol_dataReceived);
                     connect.protocol = p2;
                     break;
-                case ProtocolName.PLUMENS_NATIVE:
-                    PTeltavexNative pnative = new PTeltavexNative(ProtocolName.PLUMENS_NATIVE);
+                case ProtocolName.PTeltavex747:
+                    PTeltavexNative pnative = new PTeltavexNative(ProtocolName.PTeltavex747);
                     pnative.dataReceived += new PTeltavexNative.dataReceivedHandler(protocol_dataReceived);
                     connect.protocol = pnative;
 
@@ -307,8 +307,8 @@ namespace SydaLiaDialogs
                         }
                     }
                     break;
-                case ProtocolName.K3_NATIVE:
-                    PTeltavexNative native = new PTeltavexNative(ProtocolName.K3_NATIVE);
+                case ProtocolName.PTeltavex728:
+                    PTeltavexNative native = new PTeltavexNative(ProtocolName.PTeltavex728);
                     native.dataReceived += new PTeltavexNative.dataReceivedHandler(protocol_dataReceived);
                     connect.protocol = native;
 
@@ -327,7 +327,7 @@ namespace SydaLiaDialogs
 
             try
             {
-                if (protocol == ProtocolName.Luments)
+                if (protocol == ProtocolName.PTeltavex)
                 { // this is to take the motor to zero if connected by RS232 or LAN
                     Connection other_conn;
                     if (rbnSerial.Checked)
@@ -420,12 +420,12 @@ namespace SydaLiaDialogs
         }
         private void saveProperties()
         {
-            SydaLiaDialogs.Properties.Settings.Default.udpAddress = tb_udpAddress.getText();
-            SydaLiaDialogs.Properties.Settings.Default.udpPort = tb_udpPort.EditText;
-            SydaLiaDialogs.Properties.Settings.Default.serialPort = cmbxSerialPort.Text;
-            SydaLiaDialogs.Properties.Settings.Default.usbPort = cmbUSBPorts.Text;
-            SydaLiaDialogs.Properties.Settings.Default.connectionSelected = rbnEthernet.Checked ? "UDP" : (rbnUSB.Checked ? "USB" : "RS232");
-            SydaLiaDialogs.Properties.Settings.Default.Save();
+            SydaLia.Properties.Settings.Default.udpAddress = tb_udpAddress.getText();
+            SydaLia.Properties.Settings.Default.udpPort = tb_udpPort.EditText;
+            SydaLia.Properties.Settings.Default.serialPort = cmbxSerialPort.Text;
+            SydaLia.Properties.Settings.Default.usbPort = cmbUSBPorts.Text;
+            SydaLia.Properties.Settings.Default.connectionSelected = rbnEthernet.Checked ? "UDP" : (rbnUSB.Checked ? "USB" : "RS232");
+            SydaLia.Properties.Settings.Default.Save();
 
 
         }

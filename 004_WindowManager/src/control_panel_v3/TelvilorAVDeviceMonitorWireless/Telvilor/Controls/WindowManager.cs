@@ -1195,7 +1195,7 @@ namespace WindowsManager
          */
         private void rearrangePanelsInOrder()
         {
-            ZalroNo.KControls.GraphicsUtils.SuspendDrawing(this, true);
+            KMain.KControls.GraphicsUtils.SuspendDrawing(this, true);
             this.Controls.Clear();
             for (int i = (panelCount - 1); i >= 0; i--)
             {
@@ -1206,7 +1206,7 @@ namespace WindowsManager
 				actualPanelIndex=0;
             // "Repaint" all panels, then the rearange is visually noticeable
             this.Invalidate();
-            ZalroNo.KControls.GraphicsUtils.SuspendDrawing(this, false);
+            KMain.KControls.GraphicsUtils.SuspendDrawing(this, false);
         }
         /**
          * Insert images for backgrounds.

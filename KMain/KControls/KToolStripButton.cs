@@ -1,0 +1,12 @@
+using System.Windows.Forms;
+
+namespace KMain.KControls
+{
+    public class KToolStripButton : ToolStripButton
+    {
+        public KToolStripButton()
+        {
+            CheckOnClick = true;
+        }
+    }
+}
