@@ -99,7 +99,8 @@ namespace KMain.KControls
         {
             TextBox t = (TextBox)sender;
             int i = (int)t.Tag;
-            if ((e.KeyChar == '.' || e.KeyChar == ' ') && i < 3)
+            // a dot moves on, unless the box was just entered with all of it selected (after three digits)
+            if ((e.KeyChar == '.' || e.KeyChar == ' ') && i < 3 && t.SelectionLength < t.TextLength)
             {
                 parts[i + 1].Focus();
                 parts[i + 1].SelectAll();

@@ -189,6 +189,8 @@ namespace SydaLiaDialogs
         }
         private void protocol_dataReceived(String[] data, String type, int kid)
         {
+            if (!this.IsHandleCreated) //the dialog was closed: the connection's later answers are for its new owner
+                return;
             if (this.InvokeRequired)
             {
                 protocol_dataReceivedDelegate d = new protocol_dataReceivedDelegate(protocol_dataReceived);
