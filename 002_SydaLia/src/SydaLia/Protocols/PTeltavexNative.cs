@@ -170,7 +170,7 @@ namespace SydaLia.Protocols
                     lastIndex = s.Length - 1;
                 }
                 var startIndex = s.IndexOf("Y");
-                if (startIndex == -1)
+                if (startIndex == -1 || (s.IndexOf("Z") >= 0 && s.IndexOf("Z") < startIndex))
                 {
                     startIndex = s.IndexOf("Z");
                 }

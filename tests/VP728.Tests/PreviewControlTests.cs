@@ -1,0 +1,166 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.Reflection;
+using System.Windows.Forms;
+using WindowsManager;
+using Xunit;
+
+namespace VP728.Tests
+{
+    public class PreviewControlTests
+    {
+        static void Raise(Control control, string method, MouseEventArgs e) =>
+            typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { e });
+
+        // A 640x360 preview of a 1280x720 output: every preview pixel is two output pixels.
+        static WindowsManager.WindowManager Preview(Form form, int panels)
+        {
+            var wm = new WindowsManager.WindowManager();
+            form.ClientSize = new Size(700, 400);
+            form.Controls.Add(wm);
+            form.Show();
+            wm.Size = new Size(640, 360);
+            wm.setOutputSize(1280, 720);
+            for (int i = 0; i < panels; i++)
+                wm.addPanel();
+            return wm;
+        }
+
+        static void At(WindowsManager.WindowManager wm, int i, int x, int y, int w, int h) =>
+            Assert.Equal(new Rectangle(x, y, w, h), new Rectangle(wm.getWindowsLocation(i), wm.getWindowsSize(i)));
+
+        static bool Shown(WindowsManager.WindowManager wm, int i) => wm.Controls["CH " + (i + 1)].Visible;
+
+        [Fact]
+        public void WindowManager_LayoutsPlaceWindowsInOutputPixelsAndReportEachWindow()
+        {
+            using (var form = new Form())
+            {
+                var wm = Preview(form, 6);
+                var reported = "";
+                int channelChanges = 0;
+                wm.SettingsChanged += () => reported += wm.getPanelIndex();
+                wm.ChannelChanged += () => channelChanges++;
+
+                wm.split();
+                At(wm, 0, 0, 0, 1280, 720); At(wm, 1, 640, 360, 640, 360);
+                Assert.True(Shown(wm, 1)); Assert.False(Shown(wm, 2));
+
+                wm.quad();
+                At(wm, 0, 0, 0, 640, 360); At(wm, 1, 640, 0, 640, 360);
+                At(wm, 2, 0, 360, 640, 360); At(wm, 3, 640, 360, 640, 360);
+                Assert.True(Shown(wm, 3)); Assert.False(Shown(wm, 4));
+
+                wm.six();
+                At(wm, 0, 0, 0, 852, 480); At(wm, 1, 852, 0, 426, 240); At(wm, 2, 852, 240, 426, 240);
+                At(wm, 3, 0, 480, 426, 240); At(wm, 4, 426, 480, 426, 240); At(wm, 5, 852, 480, 426, 240);
+                Assert.True(Shown(wm, 5));
+
+                wm.picturePlusPicture();
+                At(wm, 0, 0, 0, 960, 720); At(wm, 1, 960, 270, 320, 180);
+                Assert.False(Shown(wm, 2));
+
+                wm.splitEqually();
+                At(wm, 0, 0, 0, 640, 720); At(wm, 1, 640, 0, 640, 720);
+
+                wm.setPanelIndex(2);
+                wm.full();
+                At(wm, 2, 0, 0, 1280, 720);
+                Assert.True(Shown(wm, 2)); Assert.False(Shown(wm, 0)); Assert.False(Shown(wm, 1));
+
+                Assert.Equal("01" + "0123" + "012345" + "01" + "01" + "2", reported);
+                Assert.Equal(5, channelChanges);
+                Assert.Equal(2, wm.getPanelIndex());
+            }
+        }
+
+        [Fact]
+        public void WindowManager_ResizingThePreviewKeepsOutputGeometry()
+        {
+            using (var form = new Form())
+            {
+                var wm = Preview(form, 2);
+                wm.split();
+                wm.Size = new Size(320, 180);
+
+                Assert.Equal(new Rectangle(160, 90, 160, 90), wm.Controls["CH 2"].Bounds);
+                At(wm, 0, 0, 0, 1280, 720);
+                At(wm, 1, 640, 360, 640, 360);
+                Assert.Equal(Size.Empty, wm.getWindowsSize(2));
+            }
+        }
+
+        static LayerManager Layers(List<int> changes)
+        {
+            var layers = new LayerManager { TransparentImage = new Bitmap(60, 40), Size = new Size(388, 150) };
+            layers.addPanels(3); // slots at x = 25, 137, 249
+            layers.OrderChanged += () => changes.Add(layers.GetLayerWindow(0));
+            return layers;
+        }
+
+        [Fact]
+        public void LayerManager_MovePanelToIndexReordersLayersAndReportsChanges()
+        {
+            var changes = new List<int>();
+            var layers = Layers(changes);
+
+            layers.movePanelToIndex(2, 0);
+            Assert.Equal(new[] { 2, 0, 1 }, layers.GetLayersOrder());
+            Assert.Equal(0, layers.GetWindowLayer(2));
+            Assert.Equal(-1, layers.GetWindowLayer(7));
+
+            var panel = layers.Controls["CH 2"];
+            panel.Left = 300;
+            layers.movePanelToIndex(1, 1);
+            Assert.Equal(137, panel.Left);
+            Assert.Equal(new[] { 2, 0, 1 }, layers.GetLayersOrder());
+            Assert.Equal(new[] { 2 }, changes);
+        }
+
+        [Fact]
+        public void LayerManager_DroppingAPanelMovesItPastTheSlotsItWasDraggedOver()
+        {
+            var changes = new List<int>();
+            var layers = Layers(changes);
+            var drop = new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0);
+
+            var last = layers.Controls["CH 3"];
+            last.Left = 100; // leftwards, between slots 0 and 1
+            Raise(last, "OnMouseUp", drop);
+            Assert.Equal(new[] { 0, 2, 1 }, layers.GetLayersOrder());
+            Assert.Equal(249, last.Left);
+
+            var first = layers.Controls["CH 1"];
+            first.Left = 200; // rightwards, between slots 1 and 2
+            Raise(first, "OnMouseUp", drop);
+            Assert.Equal(new[] { 2, 0, 1 }, layers.GetLayersOrder());
+
+            first.Left = 30; // barely moved
+            Raise(first, "OnMouseUp", drop);
+            Assert.Equal(new[] { 2, 0, 1 }, layers.GetLayersOrder());
+            Assert.Equal(new[] { 0, 2 }, changes);
+        }
+
+        [Fact]
+        public void ZoomManager_WheelZoomsInTenthsBetweenOneAndSixteen()
+        {
+            var zoom = new ZoomManager();
+            void Wheel(int delta, int times)
+            {
+                for (int i = 0; i < times; i++)
+                    Raise(zoom, "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 0, 0, delta));
+            }
+
+            Wheel(-120, 1);
+            Assert.Equal("1.0", zoom.getZoomStr());
+            Wheel(120, 3);
+            Assert.Equal("1.3", zoom.getZoomStr());
+            Wheel(-120, 5);
+            Assert.Equal("1.0", zoom.getZoomStr());
+            Wheel(120, 200);
+            Assert.Equal("16.0", zoom.getZoomStr());
+            Wheel(-120, 1);
+            Assert.Equal("15.9", zoom.getZoomStr());
+        }
+    }
+}
