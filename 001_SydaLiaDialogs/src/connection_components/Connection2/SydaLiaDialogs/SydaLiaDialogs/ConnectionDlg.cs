@@ -189,6 +189,8 @@ namespace SydaLiaDialogs
         }
         private void protocol_dataReceived(String[] data, String type, int kid)
         {
+            if (!this.IsHandleCreated) //dialog closed: the connection's data now goes to its new owner only
+                return;
             if (this.InvokeRequired)
             {
                 protocol_dataReceivedDelegate d = new protocol_dataReceivedDelegate(protocol_dataReceived);

@@ -1,0 +1,170 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.Net;
+using System.Net.Sockets;
+using System.Windows.Forms;
+using KMain.KControls;
+using SydaLia.Connections;
+using SydaLiaDialogs;
+using Teltavex;
+using Xunit;
+
+namespace VP728.Tests
+{
+    // Each test: the device stand-in on a free loopback port, and the main form connected to it as a user does.
+    public class DeviceTests : IDisposable
+    {
+        // 3 output resolution, 21 window A source, 24 PIP on, 76 H pan, 81 brightness, 104 bass, 125 H keystone;
+        // IS_730 (2) answers ERR 2 (a VP-728), OUTPUT_VOLUME (102) and ZOOM (72) answer ERR 3 (not supported).
+        const string Seeds = "--set 3=7 --set 21=7 --set 24=1 --set 76=3 --set 81=42 --set 104=12 --set 125=7 --error 2=2 --error 102=3 --error 72=3";
+
+        readonly int port = FreePort();
+        readonly Process device;
+        readonly List<string> log = new List<string>();
+        readonly MainForm form = new MainForm();
+
+        public DeviceTests()
+        {
+            device = Process.Start(new ProcessStartInfo("mono", "DeviceStandIn.exe --port " + port + " " + Seeds)
+            {
+                WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+            });
+            device.OutputDataReceived += (s, e) => { lock (log) log.Add(e.Data ?? ""); };
+            device.BeginOutputReadLine();
+            if (!Ui.Pump(() => { lock (log) return log.Count > 0; }))
+            {
+                Dispose();
+                throw new InvalidOperationException("the device stand-in did not start");
+            }
+            form.Show();
+        }
+
+        public void Dispose()
+        {
+            form.Dispose();
+            if (!device.HasExited)
+                device.Kill();
+            device.Dispose();
+        }
+
+        // A loopback port free for both UDP and TCP (the stand-in listens on both).
+        static int FreePort()
+        {
+            while (true)
+            {
+                var tcp = new TcpListener(IPAddress.Loopback, 0);
+                tcp.Start();
+                int free = ((IPEndPoint)tcp.LocalEndpoint).Port;
+                try { new UdpClient(new IPEndPoint(IPAddress.Loopback, free)).Close(); return free; }
+                catch (SocketException) { }
+                finally { tcp.Stop(); }
+            }
+        }
+
+        bool Saw(string request)
+        {
+            lock (log) return log.Exists(line => line.EndsWith("< " + request));
+        }
+
+        void ExpectSet(string request) => Assert.True(Ui.Pump(() => Saw(request)), "the device never got " + request);
+
+        DeviceController Controller => Ui.Get<DeviceController>(form, "controller");
+
+        // Connect as the main form does: its Connect button opens the dialog, Ethernet to 127.0.0.1:port.
+        ConnectionDlg Connect(int toPort) => Ui.Modal<ConnectionDlg>(() => Ui.Call(form, "btnConnect_Click", null, EventArgs.Empty), dlg =>
+        {
+            Ui.Call(dlg, "selectionChange_Click", dlg.rbnEthernet, EventArgs.Empty);
+            dlg.tb_udpAddress.EditText = "127.0.0.1";
+            dlg.tb_udpPort.EditText = toPort.ToString();
+            dlg.ShowErrors = false;
+            Ui.Call(dlg, "btn_connect_Click", null, EventArgs.Empty);
+        });
+
+        [Fact]
+        public void Connect_HandsTheLinkToTheController_AndRefreshViewFillsTheSetup()
+        {
+            ConnectionDlg dlg = Connect(port);
+            Assert.True(dlg.connect.isConnected());
+            Assert.Same(dlg.connect, Ui.Get<Connection>(form, "connect"));
+            Assert.True(Ui.Get<ToolStripButton>(form, "btnScale").Enabled);
+
+            DeviceSetup setup = Controller.GetSetup();
+            var preview = Ui.Get<WindowsManager.WindowManager>(form, "preview");
+            Assert.True(Ui.Pump(() => setup.Audio_OutputVolume == -600 && preview.getOutputSize() == new Size(1024, 768), 20),
+                "the preview never took the device's output size");
+            Assert.False(setup.is730);
+            Assert.Equal(7, setup.OutputResolutionIndex);
+            Assert.Equal(7, setup.Windows[0].Input);
+            Assert.Equal(PIPType.PicInPic, setup.PipType);
+        }
+
+        [Fact]
+        public void Connect_WithNothingListening_FailsAndHandsNothingOn()
+        {
+            ConnectionDlg failed = Connect(FreePort());
+            Assert.False(failed.connect.isConnected());
+            Assert.Null(Ui.Get<Connection>(form, "connect"));
+            Assert.False(Ui.Get<ToolStripButton>(form, "btnScale").Enabled);
+            failed.connect.Disconnect(); // the form leaves a failed link's local port open
+        }
+
+        [Fact]
+        public void InputLayoutFreezeBlankAndResolution_EachSetReachesTheDevice()
+        {
+            Connect(port);
+            Ui.Call(Ui.Get<KPushLabelList>(form, "inputList").Controls[6], "OnClick", EventArgs.Empty);
+            Ui.Get<ToolStripButton>(form, "btnFull").PerformClick();
+            Ui.Get<ToolStripButton>(form, "btnFreeze").PerformClick();
+            Ui.Get<ToolStripButton>(form, "btnBlank").PerformClick();
+            Ui.Get<ToolStripComboBox>(form, "cmbResolution").SelectedIndex = 11;
+
+            ExpectSet("Y 0 21 6");
+            ExpectSet("Y 0 24 0");
+            ExpectSet("Y 0 22 1");
+            ExpectSet("Y 0 23 1");
+            ExpectSet("Y 0 3 11");
+        }
+
+        // Opens a dialog through its main form button, waits for the seeded value, changes it.
+        void Dialog<T>(string button, string slider, int seeded, int changed, string request, Func<T, bool> alsoShown = null) where T : Form
+        {
+            Connect(port);
+            Ui.Modal<T>(() => Ui.Get<ToolStripButton>(form, button).PerformClick(), dlg =>
+            {
+                var k = Ui.Get<KSlider>(dlg, slider);
+                Assert.True(Ui.Pump(() => k.Level == seeded && (alsoShown == null || alsoShown(dlg))), "the dialog never showed the device's values");
+                k.setLevel(changed);
+                ExpectSet(request);
+            });
+        }
+
+        [Fact]
+        public void ScaleDialog_ShowsTheDeviceValue_GreysWhatItDoesNotSupport_SendsAChange()
+        {
+            Dialog<ScalePropsDlg>("btnScale", "kSliderHPan", 3, 5, "Y 0 76 5",
+                dlg => !Ui.Get<KCombo>(dlg, "kComboZoom").IsEnabled);
+        }
+
+        [Fact]
+        public void ImageDialog_ShowsTheDeviceValue_SendsAChange()
+        {
+            Dialog<ImagePropsDlg>("btnImage", "kSliderBrightness", 42, 60, "Y 0 81 60");
+        }
+
+        [Fact]
+        public void AudioDialog_ShowsTheDeviceValue_SendsAChange()
+        {
+            Dialog<AudioPropsDlg>("btnAudio", "kSliderBass", 12, -6, "Y 0 104 -6");
+        }
+
+        [Fact]
+        public void ProjectorDialog_ShowsTheDeviceValue_SendsAChange()
+        {
+            Dialog<projectorAnywhereDlg>("btnProjector", "kSliderHKeystone", 7, -3, "Y 0 125 -3");
+        }
+    }
+}
