@@ -298,7 +298,7 @@ namespace SydaLia.Connections
         public override string SendEDIDFileWaitResponse(byte[] data)
         {
             int packetNum = 0;
-            for (int position = 0; position < data.Length; position += _packetSize)
+            for (int position = 0; position < data.Length && !cancelFileSend; position += _packetSize)
             {
                 _answer = new byte[0];
                 Send(FilePacket(data, position, ++packetNum));
@@ -307,10 +307,11 @@ namespace SydaLia.Connections
                 {
                     Console.WriteLine("TCP Response Time Out");
                 }
-                if (answer.Contains("Err"))
+                if (answer.ToUpper().Contains("ERR"))
                 {
                     return answer;
                 }
+                callFilePacketWasSend(packetNum, data.Length / (_packetSize + 6), null);
             }
             return WaitAnswer(tcpParams.ResponseWaitInSeconds);
         }

@@ -194,7 +194,7 @@ namespace SydaLia.Connections
                 DateTime dEnd = DateTime.Now.AddSeconds(udpParams.ResponseWaitInSeconds);
                 int packetNum = 0;
 
-                while (position < fileLength)
+                while (position < fileLength && !cancelFileSend)
                 {
                     _answer = new byte[0];
                     dEnd = DateTime.Now.AddSeconds(udpParams.ResponseWaitInSeconds);
@@ -223,11 +223,12 @@ namespace SydaLia.Connections
                         Console.WriteLine("UDP Response Time Out");
                     }
 
-                    if (System.Text.Encoding.ASCII.GetString(_answer).Contains("Err"))
+                    if (System.Text.Encoding.ASCII.GetString(_answer).ToUpper().Contains("ERR"))
                     {
                         Console.WriteLine("UDP Response Time Out");
                         return System.Text.Encoding.ASCII.GetString(_answer);
                     }
+                    callFilePacketWasSend(packetNum, fileLength / packetSizeCross, null);
                 }
 
                 dEnd = DateTime.Now.AddSeconds(udpParams.ResponseWaitInSeconds);
