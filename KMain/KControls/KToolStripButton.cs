@@ -4,9 +4,5 @@ namespace KMain.KControls
 {
     public class KToolStripButton : ToolStripButton
     {
-        public KToolStripButton()
-        {
-            CheckOnClick = true;
-        }
     }
 }
