@@ -19,13 +19,18 @@ namespace VP728.Tests
 {
     static class Loopback
     {
+        // A loopback port free for both UDP and TCP (the stand-in listens on both).
         public static int FreePort()
         {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
+            while (true)
+            {
+                var tcp = new TcpListener(IPAddress.Loopback, 0);
+                tcp.Start();
+                int free = ((IPEndPoint)tcp.LocalEndpoint).Port;
+                try { new UdpClient(new IPEndPoint(IPAddress.Loopback, free)).Close(); return free; }
+                catch (SocketException) { }
+                finally { tcp.Stop(); }
+            }
         }
 
         // ConnectionUDP binds the local port kept in the user's settings, which every process of this user shares:
@@ -85,6 +90,7 @@ namespace VP728.Tests
     {
         public readonly int Port = Loopback.FreePort();
         readonly Process process;
+        readonly List<string> log = new List<string>();
 
         public StandIn(string args = "")
         {
@@ -98,10 +104,16 @@ namespace VP728.Tests
                     WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
                 },
             };
-            process.OutputDataReceived += (s, e) => ready.Set();
+            process.OutputDataReceived += (s, e) => { lock (log) log.Add(e.Data ?? ""); ready.Set(); };
             process.Start();
             process.BeginOutputReadLine();
             Assert.True(ready.WaitOne(10000), "device stand-in did not start");
+        }
+
+        // Whether the stand-in logged this request.
+        public bool Saw(string request)
+        {
+            lock (log) return log.Exists(line => line.EndsWith("< " + request));
         }
 
         public void Dispose()

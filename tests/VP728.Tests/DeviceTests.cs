@@ -1,9 +1,5 @@
 using System;
-using System.Collections.Generic;
-using System.Diagnostics;
 using System.Drawing;
-using System.Net;
-using System.Net.Sockets;
 using System.Windows.Forms;
 using KMain.KControls;
 using SydaLia.Connections;
@@ -20,57 +16,21 @@ namespace VP728.Tests
         // IS_730 (2) answers ERR 2 (a VP-728), OUTPUT_VOLUME (102) and ZOOM (72) answer ERR 3 (not supported).
         const string Seeds = "--set 3=7 --set 21=7 --set 24=1 --set 76=3 --set 81=42 --set 104=12 --set 125=7 --error 2=2 --error 102=3 --error 72=3";
 
-        readonly int port = FreePort();
-        readonly Process device;
-        readonly List<string> log = new List<string>();
+        readonly StandIn device = new StandIn(Seeds);
         readonly MainForm form = new MainForm();
 
         public DeviceTests()
         {
-            device = Process.Start(new ProcessStartInfo("mono", "DeviceStandIn.exe --port " + port + " " + Seeds)
-            {
-                WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
-                UseShellExecute = false,
-                RedirectStandardOutput = true,
-            });
-            device.OutputDataReceived += (s, e) => { lock (log) log.Add(e.Data ?? ""); };
-            device.BeginOutputReadLine();
-            if (!Ui.Pump(() => { lock (log) return log.Count > 0; }))
-            {
-                Dispose();
-                throw new InvalidOperationException("the device stand-in did not start");
-            }
             form.Show();
         }
 
         public void Dispose()
         {
             form.Dispose();
-            if (!device.HasExited)
-                device.Kill();
             device.Dispose();
         }
 
-        // A loopback port free for both UDP and TCP (the stand-in listens on both).
-        static int FreePort()
-        {
-            while (true)
-            {
-                var tcp = new TcpListener(IPAddress.Loopback, 0);
-                tcp.Start();
-                int free = ((IPEndPoint)tcp.LocalEndpoint).Port;
-                try { new UdpClient(new IPEndPoint(IPAddress.Loopback, free)).Close(); return free; }
-                catch (SocketException) { }
-                finally { tcp.Stop(); }
-            }
-        }
-
-        bool Saw(string request)
-        {
-            lock (log) return log.Exists(line => line.EndsWith("< " + request));
-        }
-
-        void ExpectSet(string request) => Assert.True(Ui.Pump(() => Saw(request)), "the device never got " + request);
+        void ExpectSet(string request) => Assert.True(Ui.Pump(() => device.Saw(request)), "the device never got " + request);
 
         DeviceController Controller => Ui.Get<DeviceController>(form, "controller");
 
@@ -87,7 +47,7 @@ namespace VP728.Tests
         [Fact]
         public void Connect_HandsTheLinkToTheController_AndRefreshViewFillsTheSetup()
         {
-            ConnectionDlg dlg = Connect(port);
+            ConnectionDlg dlg = Connect(device.Port);
             Assert.True(dlg.connect.isConnected());
             Assert.Same(dlg.connect, Ui.Get<Connection>(form, "connect"));
             Assert.True(Ui.Get<ToolStripButton>(form, "btnScale").Enabled);
@@ -105,7 +65,7 @@ namespace VP728.Tests
         [Fact]
         public void Connect_WithNothingListening_FailsAndHandsNothingOn()
         {
-            ConnectionDlg failed = Connect(FreePort());
+            ConnectionDlg failed = Connect(Loopback.FreePort());
             Assert.False(failed.connect.isConnected());
             Assert.Null(Ui.Get<Connection>(form, "connect"));
             Assert.False(Ui.Get<ToolStripButton>(form, "btnScale").Enabled);
@@ -115,7 +75,7 @@ namespace VP728.Tests
         [Fact]
         public void InputLayoutFreezeBlankAndResolution_EachSetReachesTheDevice()
         {
-            Connect(port);
+            Connect(device.Port);
             Ui.Call(Ui.Get<KPushLabelList>(form, "inputList").Controls[6], "OnClick", EventArgs.Empty);
             Ui.Get<ToolStripButton>(form, "btnFull").PerformClick();
             Ui.Get<ToolStripButton>(form, "btnFreeze").PerformClick();
@@ -132,7 +92,7 @@ namespace VP728.Tests
         // Opens a dialog through its main form button, waits for the seeded value, changes it.
         void Dialog<T>(string button, string slider, int seeded, int changed, string request, Func<T, bool> alsoShown = null) where T : Form
         {
-            Connect(port);
+            Connect(device.Port);
             Ui.Modal<T>(() => Ui.Get<ToolStripButton>(form, button).PerformClick(), dlg =>
             {
                 var k = Ui.Get<KSlider>(dlg, slider);
