@@ -38,7 +38,7 @@ namespace Teltavex
             dlg.ShowDialog(this);
             if (dlg.connect == null || !dlg.connect.isConnected())
                 return;
-            if (connect != null && connect != dlg.connect)
+            if (connect != null)
                 connect.Disconnect();
             connect = dlg.connect;
             ((PTeltavexNative)connect.protocol).dataReceived += controller.pTeltavex_dataReceived;
