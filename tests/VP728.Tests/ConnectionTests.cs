@@ -116,6 +116,12 @@ namespace VP728.Tests
             lock (log) return log.Exists(line => line.EndsWith("< " + request));
         }
 
+        // How many requests that start so the stand-in logged.
+        public int Count(string request)
+        {
+            lock (log) return log.Count(line => line.Contains("< " + request));
+        }
+
         public void Dispose()
         {
             try { process.Kill(); } catch (InvalidOperationException) { }
@@ -246,6 +252,21 @@ namespace VP728.Tests
                 Assert.NotEqual(DialogResult.OK, dlg.DialogResult);
             }
             finally { Loopback.Close(dlg); }
+        }
+
+        [Fact]
+        public void PortOutOfRange_ShowsTheLibrarysMessage_AndTheDialogStaysOpen()
+        {
+            ConnectionDlg dlg = null;
+            Ui.Modal<Form>(() => dlg = Loopback.Connect(70000, true, ProtocolName.PTeltavex728),
+                shown => Assert.Equal("Problem was ocurred adding parameters", Ui.Get<string>(shown, "msgbox_text")),
+                shown => shown.GetType().Name == "MessageBoxForm");
+            try
+            {
+                Assert.False(dlg.IsDisposed);
+                Assert.NotEqual(DialogResult.OK, dlg.DialogResult);
+            }
+            finally { dlg.Dispose(); }
         }
 
         [Theory]

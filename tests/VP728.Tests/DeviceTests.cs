@@ -34,6 +34,19 @@ namespace VP728.Tests
 
         DeviceController Controller => Ui.Get<DeviceController>(form, "controller");
 
+        WindowsManager.WindowManager Preview => Ui.Get<WindowsManager.WindowManager>(form, "preview");
+
+        // RefreshView's last answer is in and the preview has the device's output size.
+        bool Refreshed() => Ui.Pump(() => Controller.GetSetup().Audio_OutputVolume == -600 && Preview.getOutputSize() == new Size(1024, 768), 20);
+
+        // A user's click on preview window 0 (A) or 1 (B), away from its resize corner.
+        void ClickWindow(int index)
+        {
+            Panel panel = Ui.Get<Panel[]>(Preview, "panels")[index];
+            Ui.Call(panel, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+            Ui.Call(panel, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+        }
+
         // Connect as the main form does: its Connect button opens the dialog, Ethernet to 127.0.0.1:port.
         ConnectionDlg Connect(int toPort) => Ui.Modal<ConnectionDlg>(() => Ui.Call(form, "btnConnect_Click", null, EventArgs.Empty), dlg =>
         {
@@ -53,13 +66,33 @@ namespace VP728.Tests
             Assert.True(Ui.Get<ToolStripButton>(form, "btnScale").Enabled);
 
             DeviceSetup setup = Controller.GetSetup();
-            var preview = Ui.Get<WindowsManager.WindowManager>(form, "preview");
-            Assert.True(Ui.Pump(() => setup.Audio_OutputVolume == -600 && preview.getOutputSize() == new Size(1024, 768), 20),
-                "the preview never took the device's output size");
+            Assert.True(Refreshed(), "the preview never took the device's output size");
             Assert.False(setup.is730);
             Assert.Equal(7, setup.OutputResolutionIndex);
             Assert.Equal(7, setup.Windows[0].Input);
             Assert.Equal(PIPType.PicInPic, setup.PipType);
+
+            // opening the resolution drop-down shows the device's line and sends nothing back
+            var resolutions = Ui.Get<ToolStripComboBox>(form, "cmbResolution");
+            Ui.Call(resolutions, "OnDropDown", EventArgs.Empty);
+            Assert.Equal("1024x768@60", resolutions.SelectedItem);
+            Assert.False(Ui.Pump(() => device.Count("Y 0 3 ") > 0, 1));
+        }
+
+        [Fact]
+        public void PipOn_AClickOnBMakesItTheInputTarget_AClickOnAMovesNothing()
+        {
+            Connect(device.Port);
+            Assert.True(Refreshed(), "the preview never took the device's output size");
+
+            ClickWindow(1);
+            Ui.Call(Ui.Get<KPushLabelList>(form, "inputList").Controls[4], "OnClick", EventArgs.Empty);
+            ExpectSet("Y 0 25 4");
+
+            Func<int> moves = () => device.Count("Y 0 31 ") + device.Count("Y 0 32 ");
+            int movedByB = moves();
+            ClickWindow(0);
+            Assert.False(Ui.Pump(() => moves() > movedByB, 1), "a click on A moved window B");
         }
 
         [Fact]

@@ -33,15 +33,15 @@ namespace VP728.Tests
             return true;
         }
 
-        // Runs open (which shows a T modally), drives the open T from a timer, then closes it.
-        public static T Modal<T>(Action open, Action<T> drive) where T : Form
+        // Runs open (which shows a T modally), drives the open T (the first that is which) from a timer, then closes it.
+        public static T Modal<T>(Action open, Action<T> drive, Func<T, bool> which = null) where T : Form
         {
             T shown = null;
             Exception failed = null;
             var timer = new System.Windows.Forms.Timer { Interval = 100 };
             timer.Tick += delegate
             {
-                shown = Application.OpenForms.OfType<T>().FirstOrDefault();
+                shown = Application.OpenForms.OfType<T>().FirstOrDefault(which ?? (f => true));
                 if (shown == null)
                     return;
                 timer.Stop();

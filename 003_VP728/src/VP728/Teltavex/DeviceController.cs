@@ -284,6 +284,7 @@ namespace Teltavex
                 else if (mySetup.PipType == PIPType.PicInPic)
                 {
                     myWindowManger.OrderPanels(1);
+                    myWindowManger.setPanelIndex(mySetup.ActiveWindow);
                     myWindowManger.setMaxResizableH(1, 1.0f);
                     myWindowManger.SetMovable(1, true);
                     myWindowManger.SetResizableH(1, true);
@@ -330,6 +331,7 @@ namespace Teltavex
                     myWindowManger.setWindowLocation(0, myWindowManger.getWindowsSize(1).Width, mySetup.Windows[0].Position.Y);
 
                     myWindowManger.OrderPanels(1);
+                    myWindowManger.setPanelIndex(mySetup.ActiveWindow);
                 }
 
                 myWindowManger.freezeWindow(0, mySetup.Windows[0].Freeze);
@@ -443,7 +445,7 @@ namespace Teltavex
                 myConnect.SendCommand("WIN_SIZE_H", cmdValue, false);
                 System.Threading.Thread.Sleep(200);
             }
-            if (mySetup.PipType == PIPType.PicInPic)
+            if (mySetup.PipType == PIPType.PicInPic && index == 1)
             {
 
                 mySetup.PipPosition = newPosition;

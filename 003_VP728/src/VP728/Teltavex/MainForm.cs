@@ -12,6 +12,7 @@ namespace Teltavex
     {
         private DeviceController controller;
         private Connection connect;
+        private bool fillingResolutions;
 
         public MainForm()
         {
@@ -93,14 +94,19 @@ namespace Teltavex
                 ResolutionDictionary_730.GetListOfResolutions(ref lines);
             else
                 ResolutionDictionary.GetListOfResolutions(ref lines);
+            // the device's own line, shown without sending it back
+            int index = controller.GetSetup().OutputResolutionIndex;
+            fillingResolutions = true;
             cmbResolution.Items.Clear();
             cmbResolution.Items.AddRange(lines.ToArray());
+            cmbResolution.SelectedIndex = controller.GetSetup().is730 ? ResolutionDictionary_730.GetLineFromIndex(index) : ResolutionDictionary.GetLineFromIndex(index);
+            fillingResolutions = false;
         }
 
         private void cmbResolution_SelectedIndexChanged(object sender, EventArgs e)
         {
             int line = cmbResolution.SelectedIndex;
-            if (line < 0)
+            if (line < 0 || fillingResolutions)
                 return;
             if (controller.GetSetup().is730)
                 controller.setOutputResolution(ResolutionDictionary_730.GetIndexFromLine(line));

@@ -16,6 +16,5 @@ namespace WindowsManager
                 return cp;
             }
         }
-        protected override void OnPaintBackground(PaintEventArgs e){}
     }
 }

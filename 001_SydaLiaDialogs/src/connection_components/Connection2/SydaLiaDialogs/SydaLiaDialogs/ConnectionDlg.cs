@@ -325,10 +325,10 @@ namespace SydaLiaDialogs
             //Activate this connection so we will listen to incoming packets
             p.hasReceiveThread = true;
 
-            connect.addConnectionParams(p);
-
             try
             {
+                connect.addConnectionParams(p);
+
                 if (protocol == ProtocolName.PTeltavex)
                 { // this is to take the motor to zero if connected by RS232 or LAN
                     Connection other_conn;

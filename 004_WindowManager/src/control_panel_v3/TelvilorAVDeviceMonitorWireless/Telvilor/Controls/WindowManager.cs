@@ -425,7 +425,6 @@ namespace WindowsManager
             
             g.Dispose();
             e.Graphics.DrawImageUnscaled(_zoomBackBuffer, 0, 0);
-            actualPanel.Invalidate();
         }
         private void panel_Paint(object sender, PaintEventArgs e)
         {
@@ -1463,6 +1462,7 @@ namespace WindowsManager
 
         private void WindowManager_SizeChanged(object sender, EventArgs e)
         {
+            _backBuffer = null;
             // Get new size
             System.Drawing.Size size = new System.Drawing.Size(this.Width, this.Height);
             try
