@@ -293,7 +293,7 @@ namespace SydaLia.Connections
                         sentBytes = udpSock.Send(dataToSend, packetLength + 6, iep);
 
                         dEnd = DateTime.Now.AddSeconds(5);
-                        while (_answer.Length == 0 && (dEnd > DateTime.Now))
+                        while (dEnd > DateTime.Now)
                         {
                             Thread.Sleep(10);
 
