@@ -199,7 +199,7 @@ namespace SydaLia.Protocols
                 // Detect if security is ON/OFF/NONE
                 if (Utils.checkEquals(command, "SECUR", 0) >= 0)
                 {
-                    if (data.ToUpper().Contains("ON"))
+                    if (parameters[0].ToUpper() == "ON")
                     {
                         securityReceived = SECURITY.ON;
                     }

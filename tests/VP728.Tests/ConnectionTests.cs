@@ -331,10 +331,10 @@ namespace VP728.Tests
         {
             using (var peer = new FilePeer(tcp, n => "~01@LOAD " + n + " OK\r\n"))
             {
-                var reported = new List<int>();
-                peer.Conn.FilePacketWasSend += (current, total, error) => reported.Add(current);
+                var reported = new List<string>();
+                peer.Conn.FilePacketWasSend += (current, total, error) => reported.Add(current + "/" + total);
                 Assert.Equal("~01@LOAD 3 OK\r\n", Send(peer.Conn, edid));
-                Assert.Equal(new[] { 1, 2, 3 }, reported);
+                Assert.Equal(new[] { "1/3", "2/3", "3/3" }, reported);
                 Assert.Equal(new[] { Framed(1), Framed(2), Framed(3) }, peer.Packets);
             }
         }
@@ -372,6 +372,33 @@ namespace VP728.Tests
                 Assert.Equal("Time Out", peer.Conn.SendFileWaitResponse(File));
                 Assert.Equal(new[] { Framed(1), Framed(1), Framed(1) }, peer.Packets);
                 Assert.Equal(new[] { "TCP Response Time Out" }, errors);
+            }
+        }
+    }
+
+    public class ReceiveTests
+    {
+        [Fact]
+        public void Udp_AnAnswerThatCannotBeParsed_DoesNotStopReceiving()
+        {
+            using (var peer = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+            {
+                Loopback.NewLocalUdpPort();
+                var p2000 = new Protocol2000();
+                var kids = new List<int>();
+                p2000.dataReceived += (data, type, kid) => { lock (kids) kids.Add(kid); };
+                var conn = new ConnectionUDP { protocol = p2000 };
+                conn.addConnectionParams(new ConnectionParamsUDP { ipAddress = IPAddress.Loopback, port = ((IPEndPoint)peer.Client.LocalEndPoint).Port });
+                conn.Connect();
+                try
+                {
+                    var to = new IPEndPoint(IPAddress.Loopback, ((IPEndPoint)conn.udpSock.Client.LocalEndPoint).Port);
+                    peer.Send(new byte[] { 1, 2 }, 2, to); // shorter than a P2000 answer: its parse throws
+                    Thread.Sleep(200);
+                    peer.Send(new byte[] { 1, 2, 3, 0x83 }, 4, to);
+                    Assert.True(Loopback.WaitFor(() => { lock (kids) return kids.Contains(3); }));
+                }
+                finally { conn.Disconnect(); }
             }
         }
     }
@@ -440,6 +467,27 @@ namespace VP728.Tests
                 }
                 finally { conn.Disconnect(); }
             }
+        }
+
+        [Fact]
+        public void CycleSender_CommandsAddedFromSeveralThreadsWhileItCycles_AreAllKept()
+        {
+            var conn = new ConnectionUDP { protocol = new PTeltavexNative(ProtocolName.PTeltavex728) }; // sends go nowhere
+            conn.CycleSender.setSendInterval(1);
+            conn.CycleSender.addCommandToSendQueue("VIDEORESOLUTION", true);
+            conn.CycleSender.setEnable(true);
+            var start = new Barrier(4);
+            var adders = Enumerable.Range(0, 4).Select(t => new Thread(() =>
+            {
+                start.SignalAndWait();
+                for (int i = 0; i < 50000; i++)
+                    conn.CycleSender.addCommandToSendQueue("PIP_ON", true);
+            })).ToList();
+            adders.ForEach(a => a.Start());
+            adders.ForEach(a => a.Join());
+            conn.CycleSender.setEnable(false);
+            Thread.Sleep(100); // a tick under way puts its command back
+            Assert.Equal(200001, Ui.Get<System.Collections.ICollection>(conn.CycleSender, "cmdCycleQ").Count);
         }
 
         [Fact]

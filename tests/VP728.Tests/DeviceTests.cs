@@ -12,9 +12,9 @@ namespace VP728.Tests
     // Each test: the device stand-in on a free loopback port, and the main form connected to it as a user does.
     public class DeviceTests : IDisposable
     {
-        // 3 output resolution, 21 window A source, 24 PIP on, 76 H pan, 81 brightness, 104 bass, 125 H keystone;
+        // 3 output resolution, 21 window A source, 24 PIP on, 76 H pan, 81 brightness, 104 bass, 107 loudness, 125 H keystone;
         // IS_730 (2) answers ERR 2 (a VP-728), OUTPUT_VOLUME (102) and ZOOM (72) answer ERR 3 (not supported).
-        const string Seeds = "--set 3=7 --set 21=7 --set 24=1 --set 76=3 --set 81=42 --set 104=12 --set 125=7 --error 2=2 --error 102=3 --error 72=3";
+        const string Seeds = "--set 3=7 --set 21=7 --set 24=1 --set 76=3 --set 81=42 --set 104=12 --set 107=1 --set 125=7 --error 2=2 --error 102=3 --error 72=3";
 
         readonly StandIn device = new StandIn(Seeds);
         readonly MainForm form = new MainForm();
@@ -151,7 +151,8 @@ namespace VP728.Tests
         [Fact]
         public void AudioDialog_ShowsTheDeviceValue_SendsAChange()
         {
-            Dialog<AudioPropsDlg>("btnAudio", "kSliderBass", 12, -6, "Y 0 104 -6");
+            Dialog<AudioPropsDlg>("btnAudio", "kSliderBass", 12, -6, "Y 0 104 -6",
+                dlg => Ui.Get<KCombo>(dlg, "kComboLoudness").SelectedIndex == 1);
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
@@ -9,7 +10,7 @@ namespace VP728.Tests
 {
     public class PreviewControlTests
     {
-        static void Raise(Control control, string method, MouseEventArgs e) =>
+        static void Raise(Control control, string method, System.EventArgs e) =>
             typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { e });
 
         // A 640x360 preview of a 1280x720 output: every preview pixel is two output pixels.
@@ -88,6 +89,94 @@ namespace VP728.Tests
                 At(wm, 1, 640, 360, 640, 360);
                 Assert.Equal(Size.Empty, wm.getWindowsSize(2));
             }
+        }
+
+        [Fact]
+        public void MaxNumOfPanelsAboveTen_TheWindowAndLayerManagersTakeThatManyWindows()
+        {
+            using (var form = new Form())
+            {
+                var wm = Preview(form, 0);
+                wm.MaxNumOfPanels = 12;
+                for (int i = 0; i < 12; i++)
+                    wm.addPanel();
+                Assert.NotNull(wm.Controls["CH 12"]);
+                Assert.Equal(new Size(100, 100), wm.getWindowsSize(11)); // its 50x50 preview in output pixels
+            }
+
+            var layers = new LayerManager { TransparentImage = new Bitmap(20, 40), Size = new Size(388, 150), MaxNumOfPanels = 12 };
+            layers.addPanels(12);
+            Assert.Equal(12, layers.GetLayersOrder().Count);
+        }
+
+        [Fact]
+        public void WindowManager_SetZoomLevel_TakesLevelsUpToTheMaximum()
+        {
+            using (var form = new Form())
+            {
+                var wm = Preview(form, 1);
+                wm.MaxWindowZoomLevel = 3;
+                wm.SetZoomLevel(0, 3);
+                wm.SetZoomLevel(0, 4);
+                Assert.Equal(3, Ui.Get<int[]>(wm, "zoomLevel")[0]);
+            }
+        }
+
+        [Fact]
+        public void WindowManager_FullyOrdered_SelectingAWindowKeepsTheLoadingAndZoomPanels()
+        {
+            using (var form = new Form())
+            {
+                var wm = Preview(form, 0);
+                wm.addZoomPanel();
+                wm.FullyOrdered = true;
+                for (int i = 0; i < 3; i++)
+                    wm.addPanel();
+                wm.OrderPanels(0);
+                foreach (string overlay in new[] { "pn_loading", "zoomPanel", "enlargedZoomPanel" })
+                    Assert.Contains(Ui.Get<Control>(wm, overlay), wm.Controls.Cast<Control>());
+                Assert.True(wm.Controls.GetChildIndex(wm.Controls["CH 1"]) < wm.Controls.GetChildIndex(wm.Controls["CH 3"]));
+            }
+        }
+
+        // Paints a control into a bitmap of its size, as the screen would.
+        static Bitmap Painted(Control control)
+        {
+            var shot = new Bitmap(control.Width, control.Height);
+            using (Graphics g = Graphics.FromImage(shot))
+                Raise(control, "OnPaint", new PaintEventArgs(g, new Rectangle(Point.Empty, control.Size)));
+            return shot;
+        }
+
+        [Fact]
+        public void ZoomViews_ResizedLargerAfterAPaint_PaintTheirNewArea()
+        {
+            var zoom = new ZoomManager { Size = new Size(100, 80) };
+            Painted(zoom);
+            zoom.Size = new Size(300, 240);
+            Assert.Equal(Color.DarkGreen.ToArgb(), Painted(zoom).GetPixel(200, 20).ToArgb());
+
+            using (var form = new Form())
+            {
+                var wm = Preview(form, 4);
+                wm.Size = new Size(100, 80);
+                wm.addZoomPanel();
+                var enlarged = Ui.Get<Panel>(wm, "enlargedZoomPanel");
+                Painted(enlarged);
+                wm.Size = new Size(300, 240);
+                Assert.Equal(Color.White.ToArgb(), Painted(enlarged).GetPixel(2, 200).ToArgb()); // its frame's left edge
+            }
+        }
+
+        [Fact]
+        public void ShowSize_WidthRunsAlongTheTopEdge_HeightAlongTheSide()
+        {
+            var show = new ShowSize { Size = new Size(400, 300), WidthText = 1, HeightText = 1234567890 };
+            Bitmap shot = Painted(show);
+            // how far white text reaches along the top band and down the side band
+            int top = Enumerable.Range(0, 400).Count(x => Enumerable.Range(0, 16).Any(y => shot.GetPixel(x, y).R > 200));
+            int side = Enumerable.Range(0, 300).Count(y => Enumerable.Range(0, 16).Any(x => shot.GetPixel(x, y).R > 200));
+            Assert.True(top < side, "top " + top + ", side " + side);
         }
 
         static LayerManager Layers(List<int> changes)

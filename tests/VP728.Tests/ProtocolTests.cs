@@ -91,6 +91,8 @@ namespace VP728.Tests
             p.parseData("~01@LOGIN USER\r\n");
             Assert.Equal(Protocol.SECURITY.OFF, p.securityReceived);
             Assert.Equal(Protocol.LOGIN.USER, p.loginType);
+            p.parseData("~01@SECUR NONE\r\n");
+            Assert.Equal(Protocol.SECURITY.NONE, p.securityReceived);
         }
 
         [Fact]
@@ -117,6 +119,11 @@ namespace VP728.Tests
 
             Assert.True(p.handShakeReceived);
             Assert.Equal(new[] { "HANDSHAKE:OK:1", "VIDEO:4:2", "ROUTE:1|2|3:1" }, seen);
+
+            p.parseData("~01@SECUR ON\r\n");
+            Assert.Equal(Protocol.SECURITY.ON, p.securityReceived);
+            p.parseData("~01@SECUR NONE\r\n");
+            Assert.Equal(Protocol.SECURITY.NONE, p.securityReceived);
         }
 
         [Fact]

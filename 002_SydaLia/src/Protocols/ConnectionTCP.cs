@@ -290,7 +290,7 @@ namespace SydaLia.Connections
                     callFilePacketWasSend(0, 0, answer.Substring(answer.IndexOf("ERR")));
                     return answer;
                 }
-                callFilePacketWasSend(packetNum, data.Length / (_packetSize + 6), null);
+                callFilePacketWasSend(packetNum, (data.Length + _packetSize - 1) / _packetSize, null);
             }
             return answer;
         }
@@ -311,7 +311,7 @@ namespace SydaLia.Connections
                 {
                     return answer;
                 }
-                callFilePacketWasSend(packetNum, data.Length / (_packetSize + 6), null);
+                callFilePacketWasSend(packetNum, (data.Length + _packetSize - 1) / _packetSize, null);
             }
             return WaitAnswer(tcpParams.ResponseWaitInSeconds);
         }
@@ -351,8 +351,15 @@ namespace SydaLia.Connections
 
         private void WriteCallback(IAsyncResult result)
         {
-            NetworkStream NetStream = this.tcpSock.GetStream();
-            NetStream.EndWrite(result);
+            try
+            {
+                NetworkStream NetStream = this.tcpSock.GetStream();
+                NetStream.EndWrite(result);
+            }
+            catch
+            {
+
+            }
         }
 
         public override void ParseData(string data)

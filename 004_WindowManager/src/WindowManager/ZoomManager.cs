@@ -165,7 +165,7 @@ namespace WindowsManager
 
         private void ZoomManager_Paint(object sender, PaintEventArgs e)
         {
-            if (_backBuffer == null)
+            if (_backBuffer == null || _backBuffer.Size != ClientSize)
                 _backBuffer = new Bitmap(ClientSize.Width, ClientSize.Height);
 
             var gr = Graphics.FromImage(_backBuffer);

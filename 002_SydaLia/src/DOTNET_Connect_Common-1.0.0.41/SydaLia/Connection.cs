@@ -242,6 +242,7 @@ namespace SydaLia.Connections
             private Connection myConnect;
             private System.Timers.Timer timer;
             private Queue<Command> cmdCycleQ = new Queue<Command>();
+            private readonly object cmdCycleLock = new object();
             private bool singleCycle;
 
             public _CycleSender(Connection conn)
@@ -274,45 +275,54 @@ namespace SydaLia.Connections
 
             public void addCommandToSendQueue(string command, string[] parameterList, bool isGet)
             {
-                cmdCycleQ.Enqueue(new Command(command, parameterList, isGet));
+                lock (cmdCycleLock)
+                    cmdCycleQ.Enqueue(new Command(command, parameterList, isGet));
             }
 
             public void removeCommandFromSendQueue(string command)
             {
-                if (cmdCycleQ.Count == 0)
-                    return;
-
-                bool enable_state = timer.Enabled;
-
-                Queue<Command> new_cmdCycleQ = new Queue<Command>();
-
-                for (int x = 0; x < cmdCycleQ.Count; x++)
+                lock (cmdCycleLock)
                 {
-                    if (cmdCycleQ.ElementAt(x).NAME != command)
-                        new_cmdCycleQ.Enqueue(cmdCycleQ.ElementAt(x));
-                }
+                    if (cmdCycleQ.Count == 0)
+                        return;
 
-                setEnable(false);
-                cmdCycleQ = new_cmdCycleQ;
-                setEnable(enable_state);
+                    bool enable_state = timer.Enabled;
+
+                    Queue<Command> new_cmdCycleQ = new Queue<Command>();
+
+                    for (int x = 0; x < cmdCycleQ.Count; x++)
+                    {
+                        if (cmdCycleQ.ElementAt(x).NAME != command)
+                            new_cmdCycleQ.Enqueue(cmdCycleQ.ElementAt(x));
+                    }
+
+                    setEnable(false);
+                    cmdCycleQ = new_cmdCycleQ;
+                    setEnable(enable_state);
+                }
             }
 
             public void clearSendQueue()
             {
-                cmdCycleQ.Clear();
+                lock (cmdCycleLock)
+                    cmdCycleQ.Clear();
             }
 
             private void OnTimedEvent(Object source, System.Timers.ElapsedEventArgs e)
             {
-                if (cmdCycleQ.Count == 0)
+                Command cmd;
+                lock (cmdCycleLock)
                 {
-                    timer.Enabled = false;
-                    return;
-                }
-                Command cmd = cmdCycleQ.Dequeue();
+                    if (cmdCycleQ.Count == 0)
+                    {
+                        timer.Enabled = false;
+                        return;
+                    }
+                    cmd = cmdCycleQ.Dequeue();
 
-                if (!singleCycle)
-                    cmdCycleQ.Enqueue(cmd);
+                    if (!singleCycle)
+                        cmdCycleQ.Enqueue(cmd);
+                }
 
                 if (cmd != null)
                     myConnect.SendCommand(cmd.NAME, cmd.ParameterList, cmd.IsGet);

@@ -323,7 +323,7 @@ namespace SydaLia.Connections
                                 return answerString;
                             }
 
-                            callFilePacketWasSend(addressCounter, filesize / sizeToSend, null);
+                            callFilePacketWasSend(addressCounter, (filesize + _packetSize - 1) / _packetSize, null);
                         }
 
                         responseWaitingTimeOut = DateTime.Now.AddSeconds(serialParams.ResponseWaitInSeconds);
@@ -363,7 +363,7 @@ namespace SydaLia.Connections
 
         public override string SendWaitResponse(string data, long waitForResponseSeconds)
         {
-            return SendWaitResponse(data, "OK", serialParams.ResponseBufferWaitInSeconds);
+            return SendWaitResponse(data, "OK", waitForResponseSeconds);
         }
 
         public override string SendWaitResponse(string data, string responseString)
@@ -382,8 +382,14 @@ namespace SydaLia.Connections
                 serialPort.Write(data);
 
                 DateTime responseWaitingTimeOut = DateTime.Now.AddSeconds(waitForResponseSeconds);
-                while (_answer.Length == 0 && responseWaitingTimeOut > DateTime.Now)
+                while (responseWaitingTimeOut > DateTime.Now)
                 {
+                    string answerString = System.Text.Encoding.ASCII.GetString(_answer);
+                    if (_answer.Length > 0 && (answerString.Contains(responseString) || answerString.Contains("READY") ||
+                        answerString.Contains("ERR") || answerString.Contains("OK\r")))
+                    {
+                        break;
+                    }
                     Thread.Sleep(100);
                 }
                 if (_answer.Length == 0)
@@ -479,8 +485,11 @@ namespace SydaLia.Connections
                                 {
                                     return "Time Out";
                                 }
+                                i -= tempSize;
+                                addressCounter--;
+                                continue;
                             }
-                            callFilePacketWasSend(addressCounter, filesize / sizeToSend, null);
+                            callFilePacketWasSend(addressCounter, (filesize + _packetSize - 1) / _packetSize, null);
 
                         }
                         responseWaitingTimeOut = DateTime.Now.AddSeconds(serialParams.ResponseWaitInSeconds);

@@ -116,6 +116,8 @@ namespace SydaLia.Connections
                 if (ConnectionError != null)
                     ConnectionError();
                 Console.WriteLine("UDP Error " + e.Message);
+                if (_isConnected)
+                    udpSock.BeginReceive(new AsyncCallback(UDP_OnReceive), null);
             }
         }
 
@@ -228,7 +230,7 @@ namespace SydaLia.Connections
                         Console.WriteLine("UDP Response Time Out");
                         return System.Text.Encoding.ASCII.GetString(_answer);
                     }
-                    callFilePacketWasSend(packetNum, fileLength / packetSizeCross, null);
+                    callFilePacketWasSend(packetNum, (fileLength + _packetSize - 1) / _packetSize, null);
                 }
 
                 dEnd = DateTime.Now.AddSeconds(udpParams.ResponseWaitInSeconds);
@@ -335,7 +337,7 @@ namespace SydaLia.Connections
 
 
                     position = position + sentBytes - 6;
-                    callFilePacketWasSend(packetNum, fileLength / packetSizeCross, null);
+                    callFilePacketWasSend(packetNum, (fileLength + _packetSize - 1) / _packetSize, null);
                 }
 
                 return System.Text.Encoding.ASCII.GetString(_answer);

@@ -189,7 +189,7 @@ namespace SydaLia.Protocols
                     }
                     if (Utils.checkEquals(cmdResp, "SECUR", 0) >= 0)
                     {
-                        if (data.ToUpper().Contains("ON"))
+                        if (splitNoCommand[0].ToUpper() == "ON")
                         {
                             securityReceived = SECURITY.ON;
                         }

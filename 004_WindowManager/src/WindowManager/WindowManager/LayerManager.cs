@@ -30,7 +30,16 @@ namespace WindowsManager
         public int MaxNumOfPanels
         {
             get { return maxNumOfPanels; }
-            set { maxNumOfPanels = value; }
+            set
+            {
+                maxNumOfPanels = value;
+                if (maxNumOfPanels > panels.Length)
+                {
+                    Array.Resize(ref panels, maxNumOfPanels);
+                    Array.Resize(ref panelsWindow, maxNumOfPanels);
+                    Array.Resize(ref panelsPermLocation, maxNumOfPanels);
+                }
+            }
         }
 
         [System.ComponentModel.Category("Layer Manager"), System.ComponentModel.Description("Set the transparent image for this control")]

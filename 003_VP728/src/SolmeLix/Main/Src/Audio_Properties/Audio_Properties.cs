@@ -793,6 +793,7 @@ namespace Teltavex
                 connect.CycleSender.addCommandToSendQueue("AUDIO_DELAY", true);
                 connect.CycleSender.addCommandToSendQueue("AUDIO_USER_DELAY", true);
                 connect.CycleSender.addCommandToSendQueue("AUDIO_USB", true);
+                connect.CycleSender.addCommandToSendQueue("LOUDNESS", true);
                 if (!setup.is730)
                 {
                     connect.CycleSender.addCommandToSendQueue("AUDIO_HDMI1", true);

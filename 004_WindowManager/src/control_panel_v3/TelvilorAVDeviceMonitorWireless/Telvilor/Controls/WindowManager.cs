@@ -82,7 +82,7 @@ namespace WindowsManager
         #region public properties
         [System.ComponentModel.Description("Set the maximum number of windows for this control")]
         [System.ComponentModel.Category("Window Manager")]
-        public int MaxNumOfPanels { get=>maxNumOfPanels; set => maxNumOfPanels = value; }
+        public int MaxNumOfPanels { get=>maxNumOfPanels; set { maxNumOfPanels = value; growPanelArrays(); } }
         private int maxNumOfPanels = 10;
         [System.ComponentModel.Category("Window Manager")]
         [System.ComponentModel.Description("Set the number of times that execute the time out function")]
@@ -177,6 +177,42 @@ namespace WindowsManager
             }
         }
 
+        /// <summary>
+        /// Grow the per-window arrays to MaxNumOfPanels, new windows getting the constructor's defaults
+        /// </summary>
+        private void growPanelArrays()
+        {
+            int oldSize = panels.Length;
+            if (maxNumOfPanels <= oldSize)
+                return;
+            Array.Resize(ref panels, maxNumOfPanels);
+            Array.Resize(ref sizeChanged, maxNumOfPanels);
+            Array.Resize(ref movable, maxNumOfPanels);
+            Array.Resize(ref resizableH, maxNumOfPanels);
+            Array.Resize(ref resizableHMaxSize, maxNumOfPanels);
+            Array.Resize(ref resizableMinSize, maxNumOfPanels);
+            Array.Resize(ref resizableW, maxNumOfPanels);
+            Array.Resize(ref isFreezed, maxNumOfPanels);
+            Array.Resize(ref zoomLevel, maxNumOfPanels);
+            Array.Resize(ref zoomPosition, maxNumOfPanels);
+            Array.Resize(ref locationChanged, maxNumOfPanels);
+            Array.Resize(ref realSize, maxNumOfPanels);
+            Array.Resize(ref realLocation, maxNumOfPanels);
+            Array.Resize(ref image, maxNumOfPanels);
+            for (int i = oldSize; i < maxNumOfPanels; i++)
+            {
+                this.zoomLevel[i] = 1;
+                this.sizeChanged[i] = true;
+                this.locationChanged[i] = true;
+                this.movable[i] = true;
+                this.resizableH[i] = true;
+                this.resizableHMaxSize[i] = 1.0f;
+                this.resizableW[i] = true;
+                this.realSize[i] = new Size(50, 50);
+                this.realLocation[i] = new Point(10, 10);
+            }
+        }
+
         // Control functions
         /// <summary>
         /// Set selected panel color
@@ -191,7 +227,7 @@ namespace WindowsManager
         /// </summary>
         public void SetZoomLevel(int panel, int level)
         {
-            if (level > 0 && level < maxWindowZoomLevel)
+            if (level > 0 && level <= maxWindowZoomLevel)
             {
                 zoomLevel[panel] = level;
                 panels[panel].Invalidate();
@@ -1195,7 +1231,8 @@ namespace WindowsManager
         private void rearrangePanelsInOrder()
         {
             KMain.KControls.GraphicsUtils.SuspendDrawing(this, true);
-            this.Controls.Clear();
+            for (int i = 0; i < panelCount; i++)
+                this.Controls.Remove(panels[i]);
             for (int i = (panelCount - 1); i >= 0; i--)
             {
                 this.Controls.Add(panels[panelsOrder[i]]);
@@ -1463,6 +1500,8 @@ namespace WindowsManager
         private void WindowManager_SizeChanged(object sender, EventArgs e)
         {
             _backBuffer = null;
+            _zoomBackBuffer = null;
+            _enlargedZoomBackBuffer = null;
             // Get new size
             System.Drawing.Size size = new System.Drawing.Size(this.Width, this.Height);
             try
