@@ -409,8 +409,7 @@ namespace SydaLia.Connections
             Console.WriteLine("Send " + data.ToString());
             try
             {
-                byte[] adata = data;
-                udpSock.Send(adata, adata.Length, iep);
+                udpSock.Send(data, data.Length, iep);
             }
             catch
             {
@@ -450,9 +449,9 @@ namespace SydaLia.Connections
             bool handshakeReceived = false;
             protocol.handShakeReceived = false;
 
-            byte[] tsbt = new byte[4] { 0x38, 0x80, 0x83, 0x81 };
+            byte[] command = new byte[4] { 0x38, 0x80, 0x83, 0x81 };
 
-            Send(tsbt);
+            Send(command);
             Send(protocol.handshake());
             int retry = 5;
             while (retry > 0)

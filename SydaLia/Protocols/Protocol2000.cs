@@ -17,14 +17,12 @@ namespace SydaLia.Protocols
 
         public override string GetCommand(string commandName, bool isGet, bool isRequest)
         {
-            var cmd = "#" + xmlParser.GetCommand(commandName, isGet, isRequest) + "\r";
-            return cmd;
+            return "#" + xmlParser.GetCommand(commandName, isGet, isRequest) + "\r";
         }
 
         public override string GetSetCommand(string commandName, string newvalue)
         {
-            var cmd = "#" + xmlParser.GetCommand(commandName, false, true) + " " + newvalue + "\r";
-            return cmd;
+            return "#" + xmlParser.GetCommand(commandName, false, true) + " " + newvalue + "\r";
         }
 
         public override string GetCommand(string commandName, string[] parameterList, bool isGet, bool isRequest)
@@ -42,8 +40,7 @@ namespace SydaLia.Protocols
         {
             if (isGet)
             {
-                var resp = xmlParser.GetCommand(commandName, isGet, false);
-                return resp;
+                return xmlParser.GetCommand(commandName, isGet, false);
             }
             return xmlParser.GetCommand(commandName, isGet, false);
         }

@@ -22,16 +22,14 @@ namespace SydaLia.Protocols
         {
             if (isRequest)
             {
-                var cmd = "#" + xmlParser.GetCommand(commandName, isGet, isRequest) + "\r";
-                return cmd;
+                return "#" + xmlParser.GetCommand(commandName, isGet, isRequest) + "\r";
             }
             return xmlParser.GetCommand(commandName, isGet, isRequest);
         }
 
         public override string GetSetCommand(string commandName, string newvalue)
         {
-            var cmd = "#" + xmlParser.GetCommand(commandName, false, true) + " " + newvalue + "\r";
-            return cmd;
+            return "#" + xmlParser.GetCommand(commandName, false, true) + " " + newvalue + "\r";
         }
 
         public override string GetCommand(string commandName, string[] parameterList, bool isGet, bool isRequest)
@@ -71,8 +69,7 @@ namespace SydaLia.Protocols
         {
             if (isGet)
             {
-                var resp = xmlParser.GetCommand(commandName, isGet, false);
-                return resp;
+                return xmlParser.GetCommand(commandName, isGet, false);
             }
             return xmlParser.GetCommand(commandName, isGet, false);
         }
@@ -80,15 +77,15 @@ namespace SydaLia.Protocols
         public override string parseResponse(string response, string expectedResponse)
         {
             var index = Utils.checkEquals(response, expectedResponse, 0);
-            var index2 = index + expectedResponse.Length;
-            if (index > 0 && index2 < response.Length)
+            var indexEnd = index + expectedResponse.Length;
+            if (index > 0 && indexEnd < response.Length)
             {
-                var lastIndex = response.IndexOf("\r") - index2;
-                if (lastIndex < 0)
+                var length = response.IndexOf("\r") - indexEnd;
+                if (length < 0)
                 {
-                    lastIndex = response.Length - index2;
+                    length = response.Length - indexEnd;
                 }
-                return response.Substring(index2, lastIndex);
+                return response.Substring(indexEnd, length);
             }
             return string.Empty;
         }

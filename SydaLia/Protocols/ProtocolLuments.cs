@@ -21,8 +21,7 @@ namespace SydaLia.Protocols
         {
             if (isRequest)
             {
-                string response = "#" + xmlParser.GetCommand(commandName, isGet, isRequest) + "\r";
-                return response;
+                return "#" + xmlParser.GetCommand(commandName, isGet, isRequest) + "\r";
             }
             else
             {
@@ -31,8 +30,7 @@ namespace SydaLia.Protocols
         }
         public override string GetSetCommand(string commandName, string newvalue)
         {
-            string response = "#" + xmlParser.GetCommand(commandName, false, true) + " " + newvalue + "\r";
-            return response;
+            return "#" + xmlParser.GetCommand(commandName, false, true) + " " + newvalue + "\r";
         }
 
         public override string GetCommand(string commandName, string[] parameterList, bool isGet, bool isRequest)
@@ -83,8 +81,7 @@ namespace SydaLia.Protocols
         {
             if (isGet)
             {
-                string response = xmlParser.GetCommand(commandName, isGet, false);
-                return response;
+                return xmlParser.GetCommand(commandName, isGet, false);
             }
             else
             {
@@ -231,11 +228,11 @@ namespace SydaLia.Protocols
                 }
 
 
-                bool get1 = false;
-                string com = GetXmlParser().FindCommandByResponse(command,ref get1);
+                bool isGet = false;
+                string com = GetXmlParser().FindCommandByResponse(command,ref isGet);
                 if (string.IsNullOrEmpty(com))
                 {
-                    com = GetXmlParser().FindCommandByResponse(command+" "+parameters[0]+","+parameters[1],ref get1);
+                    com = GetXmlParser().FindCommandByResponse(command+" "+parameters[0]+","+parameters[1],ref isGet);
                 }
 
                 if (dataReceived != null)
