@@ -230,8 +230,7 @@ namespace WindowsManager
             PointF B = new PointF(aX + pan.Width, aY - tangent * (pan.Location.X + pan.Width));
             PointF C = new PointF(aX + pan.Width, aY + pan.Height - tangent * (pan.Location.X + pan.Width));
             PointF D = new PointF(aX + 1, aY + pan.Height - tangent * (pan.Location.X));
-            PointF[] xp = new PointF[] { A, B, C, D };
-            return xp;
+            return new PointF[] { A, B, C, D };
         }
 
         /// <summary>
@@ -246,8 +245,7 @@ namespace WindowsManager
             PointF B = new PointF(pan.Location.X + pan.Width, pan.Location.Y - tangent * (pan.Location.X + pan.Width));
             PointF C = new PointF(pan.Location.X + pan.Width, pan.Location.Y + pan.Height - tangent * (pan.Location.X + pan.Width));
             PointF D = new PointF(pan.Location.X + 1, pan.Location.Y + pan.Height - tangent * (pan.Location.X));
-            PointF[] xp = new PointF[] { A, B, C, D };
-            return xp;
+            return new PointF[] { A, B, C, D };
         }
 
         private void panel_Order(object sender, EventArgs e)

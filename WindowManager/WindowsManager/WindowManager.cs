@@ -76,7 +76,7 @@ namespace WindowsManager
         private bool resizeW = false;
         private bool resizeH = false;
         private System.Drawing.Point PanelMouseDownLocation;
-        private System.Drawing.Point PanelMouseDownSize;
+        private System.Drawing.Point PanelLocationAtMouseDown;
         private bool freezed = false;
         private int timeOutTimes = 0;
         #region public properties
@@ -762,7 +762,7 @@ namespace WindowsManager
             if (e.Button == MouseButtons.Left)
             {
                 this.PanelMouseDownLocation = e.Location;
-                this.PanelMouseDownSize = actualPanel.Location;
+                this.PanelLocationAtMouseDown = actualPanel.Location;
             }
         }
         private void enlargedZoomPanel_MouseDown(object sender, MouseEventArgs e)
@@ -770,7 +770,7 @@ namespace WindowsManager
             if (e.Button == MouseButtons.Left)
             {
                 this.PanelMouseDownLocation = e.Location;
-                this.PanelMouseDownSize = actualPanel.Location;
+                this.PanelLocationAtMouseDown = actualPanel.Location;
             }
         }
 
@@ -828,7 +828,7 @@ namespace WindowsManager
                         OrderPanels(actualPanelIndex);
                     }
                     PanelMouseDownLocation = e.Location;
-                    PanelMouseDownSize = actualPanel.Location;
+                    PanelLocationAtMouseDown = actualPanel.Location;
                 }
             }
         }
@@ -1120,14 +1120,14 @@ namespace WindowsManager
         {
             resizableHMaxSize[index] = max;
             // Set new area of current panel
-            this.panels[index].MaximumSize = new Size((int)(float)(this.Width * resizableHMaxSize[index]), (int)(float)(this.Height));
+            this.panels[index].MaximumSize = new Size((int)(this.Width * resizableHMaxSize[index]), this.Height);
         }
 
         public void setMinResizable(int index ,float min)
         {
             resizableMinSize[index] = min;
             // Set new area of current panel
-            this.panels[index].MinimumSize = new Size((int)(float)(this.Width * resizableMinSize[index]), (int)(float)(this.Height * resizableMinSize[index]));
+            this.panels[index].MinimumSize = new Size((int)(this.Width * resizableMinSize[index]), (int)(this.Height * resizableMinSize[index]));
         }
 
         /**
@@ -1321,8 +1321,7 @@ namespace WindowsManager
                 decimal widthscale = this.outputSize.Width / (decimal)size.Width;
                 decimal heightscale = this.outputSize.Height / (decimal)size.Height;
                 // Round values, and apply common scale
-                System.Drawing.Size newSize = new System.Drawing.Size((int)System.Math.Round(pSize.Width * widthscale), (int)System.Math.Round(pSize.Height * heightscale));
-                return  newSize;
+                return new System.Drawing.Size((int)System.Math.Round(pSize.Width * widthscale), (int)System.Math.Round(pSize.Height * heightscale));
             }
             catch (Exception exception)
             {
@@ -1417,16 +1416,16 @@ namespace WindowsManager
         /**
          * Split the windows according to the issues.
          */
-        public void splitWindows(int num)
+        public void splitWindows(int layout)
         {
             for (int i = 1; i < panelCount; i++)
             {
-                if (num == 1)
+                if (layout == 1)
                     panels[i].Hide();
                 else
                     panels[i].Show();
             }
-            switch (num)
+            switch (layout)
             {
                 case 1://Full
                     panels[0].Size = new System.Drawing.Size(this.Width, this.Height);

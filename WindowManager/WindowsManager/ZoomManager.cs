@@ -26,7 +26,7 @@ namespace WindowsManager
         public ZoomManager()
         {
             InitializeComponent();
-            MouseWheel += new MouseEventHandler(pictureBox1_MouseWheel);
+            MouseWheel += new MouseEventHandler(ZoomManager_MouseWheel);
             MouseDown += new MouseEventHandler(ZoomManager_MouseDown);
             MouseMove += new MouseEventHandler(ZoomManager_MouseMove);
             Refresh();
@@ -157,8 +157,7 @@ namespace WindowsManager
 
         public string getZoomStr()
         {
-            string zoomStr = String.Format("{0:0.0}", zoom);
-            return zoomStr;
+            return String.Format("{0:0.0}", zoom);
         }
 
         Bitmap _backBuffer;
@@ -244,7 +243,7 @@ namespace WindowsManager
         {
         }
 
-        private void pictureBox1_MouseWheel(object sender, MouseEventArgs e)
+        private void ZoomManager_MouseWheel(object sender, MouseEventArgs e)
         {
             int delta = e.Delta;
 
