@@ -848,7 +848,7 @@ namespace Teltavex
 
             ignoreEvents = true;
 
-            Boolean startloopsandclock = true;
+            Boolean finishSandClock = true;
 
             
 
@@ -857,7 +857,7 @@ namespace Teltavex
                 {
                     if (setup.Audio_InputVolume == -500) //No Answer From RCU, -500 is returned
                     {
-                        startloopsandclock = false;
+                        finishSandClock = false;
                     }
                     else if (setup.Audio_InputVolume == -600) //This command is not supported by RCU
                     {
@@ -872,7 +872,7 @@ namespace Teltavex
 
                     if (setup.Audio_OutputVolume == -500) //No Answer From RCU, -500 is returned
                     {
-                        startloopsandclock = false;
+                        finishSandClock = false;
                     }
                     else if (setup.Audio_OutputVolume == -600) //This command is not supported by RCU
                     {
@@ -888,7 +888,7 @@ namespace Teltavex
 
                     if (setup.Audio_Bass == -500) //No Answer From RCU, -500 is returned
                     {
-                        startloopsandclock = false;
+                        finishSandClock = false;
                     }
                     else if (setup.Audio_Bass == -600) //This command is not supported by RCU
                     {
@@ -904,7 +904,7 @@ namespace Teltavex
 
                     if (setup.Audio_Treble == -500) //No Answer From RCU, -500 is returned
                     {
-                        startloopsandclock = false;
+                        finishSandClock = false;
                     }
                     else if (setup.Audio_Treble == -600) //This command is not supported by RCU
                     {
@@ -920,7 +920,7 @@ namespace Teltavex
 
                     if (setup.Audio_Balance == -500) //No Answer From RCU, -500 is returned
                     {
-                        startloopsandclock = false;
+                        finishSandClock = false;
                     }
                     else if (setup.Audio_Balance == -600) //This command is not supported by RCU
                     {
@@ -936,7 +936,7 @@ namespace Teltavex
 
                     if (setup.Audio_Delay == -500) //No Answer From RCU, -500 is returned
                     {
-                        startloopsandclock = false;
+                        finishSandClock = false;
                     }
                     else if (setup.Audio_Delay == -600) //This command is not supported by RCU
                     {
@@ -950,7 +950,7 @@ namespace Teltavex
 
                     if (setup.Audio_UserDelay == -500) //No Answer From RCU, -500 is returned
                     {
-                        startloopsandclock = false;
+                        finishSandClock = false;
                     }
                     else if ((setup.Audio_UserDelay == -600) || (setup.Audio_Delay == 0)) //This command is not supported by RCU
                     {
@@ -964,7 +964,7 @@ namespace Teltavex
 
                     if (setup.Audio_USB == -500) //No Answer From RCU, -500 is returned
                     {
-                        startloopsandclock = false;
+                        finishSandClock = false;
                     }
                     else if (setup.Audio_USB == -600) //This command is not supported by RCU
                     {
@@ -980,7 +980,7 @@ namespace Teltavex
 
                     if (setup.Audio_Loudness == -500) //No Answer From RCU, -500 is returned
                     {
-                        startloopsandclock = false;
+                        finishSandClock = false;
                     }
                     else if (setup.Audio_Loudness == -600) //This command is not supported by RCU
                     {
@@ -996,7 +996,7 @@ namespace Teltavex
 
                     if (setup.Audio_Type == -500) //No Answer From RCU, -500 is returned
                     {
-                        startloopsandclock = false;
+                        finishSandClock = false;
                     }
                     else if (setup.Audio_Type == -600) //This command is not supported by RCU
                     {
@@ -1012,7 +1012,7 @@ namespace Teltavex
 
                     if (setup.Audio_HDMI1 == -500) //No Answer From RCU, -500 is returned
                     {
-                        startloopsandclock = false;
+                        finishSandClock = false;
                     }
                     else if (setup.Audio_HDMI1 == -600) //This command is not supported by RCU
                     {
@@ -1028,7 +1028,7 @@ namespace Teltavex
 
                     if (setup.Audio_HDMI2 == -500) //No Answer From RCU, -500 is returned
                     {
-                        startloopsandclock = false;
+                        finishSandClock = false;
                     }
                     else if (setup.Audio_HDMI2 == -600) //This command is not supported by RCU
                     {
@@ -1042,7 +1042,7 @@ namespace Teltavex
 
 
 
-                    if (startloopsandclock)
+                    if (finishSandClock)
                     {
                         EndSandClock();
                     }

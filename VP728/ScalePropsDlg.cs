@@ -13,7 +13,7 @@ namespace Teltavex
     {
         //============================================================ variables
 
-        private const int InvalidCommandId = -500;
+        private const int NoAnswer = -500;
         private const int NotSupported = -600;
 
         private Connection connect;
@@ -159,7 +159,7 @@ namespace Teltavex
             this.ignoreEvents = true;
             try
             {
-                if (this.setup.AspectRatio == InvalidCommandId)
+                if (this.setup.AspectRatio == NoAnswer)
                 {
                     ended = false;
                 }
@@ -173,7 +173,7 @@ namespace Teltavex
                     this.kComboAspectRatio.setSelectedItem(setup.AspectRatio, true);
                 }
 
-                if (this.setup.H_Pan == InvalidCommandId)
+                if (this.setup.H_Pan == NoAnswer)
                 {
                     ended = false;
                 }
@@ -187,7 +187,7 @@ namespace Teltavex
                     this.kSliderHPan.setLevel(setup.H_Pan);
                 }
 
-                if (this.setup.V_Pan == InvalidCommandId)
+                if (this.setup.V_Pan == NoAnswer)
                 {
                     ended = false;
                 }
@@ -202,7 +202,7 @@ namespace Teltavex
                 }
 
 
-                if (this.setup.H_Zoom == InvalidCommandId)
+                if (this.setup.H_Zoom == NoAnswer)
                 {
                     ended = false;
                 }
@@ -216,7 +216,7 @@ namespace Teltavex
                     this.kSliderHZoom.setLevel(setup.H_Zoom);
                 }
 
-                if (this.setup.V_Zoom == InvalidCommandId)
+                if (this.setup.V_Zoom == NoAnswer)
                 {
                     ended = false;
                 }
@@ -231,7 +231,7 @@ namespace Teltavex
                 }
 
 
-                if (this.setup.CustomZoom == InvalidCommandId)
+                if (this.setup.CustomZoom == NoAnswer)
                 {
                     ended = false;
                 }
@@ -246,7 +246,7 @@ namespace Teltavex
                 }
 
 
-                if (this.setup.Zoom_H_Pan == InvalidCommandId)
+                if (this.setup.Zoom_H_Pan == NoAnswer)
                 {
                     ended = false;
                 }
@@ -260,7 +260,7 @@ namespace Teltavex
                     this.kSliderZoomHPan.setLevel(setup.Zoom_H_Pan);
                 }
 
-                if (this.setup.Zoom_V_Pan == InvalidCommandId)
+                if (this.setup.Zoom_V_Pan == NoAnswer)
                 {
                     ended = false;
                 }
@@ -275,7 +275,7 @@ namespace Teltavex
                 }
 
 
-                if (this.setup.Zoom == InvalidCommandId)
+                if (this.setup.Zoom == NoAnswer)
                 {
                     ended = false;
                 }
