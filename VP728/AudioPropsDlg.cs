@@ -855,11 +855,11 @@ namespace Teltavex
             try
             {
                 {
-                    if (setup.Audio_InputVolume == -500) //No Answer From RCU, -500 is returned
+                    if (setup.Audio_InputVolume == (int)ParamValue.UNINITIALIZED) //No Answer From RCU, -500 is returned
                     {
                         finishSandClock = false;
                     }
-                    else if (setup.Audio_InputVolume == -600) //This command is not supported by RCU
+                    else if (setup.Audio_InputVolume == (int)ParamValue.ERROR) //This command is not supported by RCU
                     {
                         kSliderInputVolume.IsEnabled = false;
                     }
@@ -870,11 +870,11 @@ namespace Teltavex
                     }
 
 
-                    if (setup.Audio_OutputVolume == -500) //No Answer From RCU, -500 is returned
+                    if (setup.Audio_OutputVolume == (int)ParamValue.UNINITIALIZED) //No Answer From RCU, -500 is returned
                     {
                         finishSandClock = false;
                     }
-                    else if (setup.Audio_OutputVolume == -600) //This command is not supported by RCU
+                    else if (setup.Audio_OutputVolume == (int)ParamValue.ERROR) //This command is not supported by RCU
                     {
                         kSliderOutputVolume.IsEnabled = false;
                     }
@@ -886,11 +886,11 @@ namespace Teltavex
 
 
 
-                    if (setup.Audio_Bass == -500) //No Answer From RCU, -500 is returned
+                    if (setup.Audio_Bass == (int)ParamValue.UNINITIALIZED) //No Answer From RCU, -500 is returned
                     {
                         finishSandClock = false;
                     }
-                    else if (setup.Audio_Bass == -600) //This command is not supported by RCU
+                    else if (setup.Audio_Bass == (int)ParamValue.ERROR) //This command is not supported by RCU
                     {
                         kSliderBass.IsEnabled = false;
                     }
@@ -902,11 +902,11 @@ namespace Teltavex
 
 
 
-                    if (setup.Audio_Treble == -500) //No Answer From RCU, -500 is returned
+                    if (setup.Audio_Treble == (int)ParamValue.UNINITIALIZED) //No Answer From RCU, -500 is returned
                     {
                         finishSandClock = false;
                     }
-                    else if (setup.Audio_Treble == -600) //This command is not supported by RCU
+                    else if (setup.Audio_Treble == (int)ParamValue.ERROR) //This command is not supported by RCU
                     {
                         kSliderTreble.IsEnabled = false;
                     }
@@ -918,11 +918,11 @@ namespace Teltavex
 
 
 
-                    if (setup.Audio_Balance == -500) //No Answer From RCU, -500 is returned
+                    if (setup.Audio_Balance == (int)ParamValue.UNINITIALIZED) //No Answer From RCU, -500 is returned
                     {
                         finishSandClock = false;
                     }
-                    else if (setup.Audio_Balance == -600) //This command is not supported by RCU
+                    else if (setup.Audio_Balance == (int)ParamValue.ERROR) //This command is not supported by RCU
                     {
                         kSliderBalance.IsEnabled = false;
                     }
@@ -934,11 +934,11 @@ namespace Teltavex
 
 
 
-                    if (setup.Audio_Delay == -500) //No Answer From RCU, -500 is returned
+                    if (setup.Audio_Delay == (int)ParamValue.UNINITIALIZED) //No Answer From RCU, -500 is returned
                     {
                         finishSandClock = false;
                     }
-                    else if (setup.Audio_Delay == -600) //This command is not supported by RCU
+                    else if (setup.Audio_Delay == (int)ParamValue.ERROR) //This command is not supported by RCU
                     {
                         kComboDelay.IsEnabled = false;
                     }
@@ -948,11 +948,11 @@ namespace Teltavex
                         kComboDelay.setSelectedItem(setup.Audio_Delay, true);
                     }
 
-                    if (setup.Audio_UserDelay == -500) //No Answer From RCU, -500 is returned
+                    if (setup.Audio_UserDelay == (int)ParamValue.UNINITIALIZED) //No Answer From RCU, -500 is returned
                     {
                         finishSandClock = false;
                     }
-                    else if ((setup.Audio_UserDelay == -600) || (setup.Audio_Delay == 0)) //This command is not supported by RCU
+                    else if ((setup.Audio_UserDelay == (int)ParamValue.ERROR) || (setup.Audio_Delay == 0)) //This command is not supported by RCU
                     {
                         nudUserDelay.Enabled = false;
                     }
@@ -962,11 +962,11 @@ namespace Teltavex
                         nudUserDelay.Value = setup.Audio_UserDelay;
                     }
 
-                    if (setup.Audio_USB == -500) //No Answer From RCU, -500 is returned
+                    if (setup.Audio_USB == (int)ParamValue.UNINITIALIZED) //No Answer From RCU, -500 is returned
                     {
                         finishSandClock = false;
                     }
-                    else if (setup.Audio_USB == -600) //This command is not supported by RCU
+                    else if (setup.Audio_USB == (int)ParamValue.ERROR) //This command is not supported by RCU
                     {
                         kComboUSB.IsEnabled = false;
                     }
@@ -978,11 +978,11 @@ namespace Teltavex
 
 
 
-                    if (setup.Audio_Loudness == -500) //No Answer From RCU, -500 is returned
+                    if (setup.Audio_Loudness == (int)ParamValue.UNINITIALIZED) //No Answer From RCU, -500 is returned
                     {
                         finishSandClock = false;
                     }
-                    else if (setup.Audio_Loudness == -600) //This command is not supported by RCU
+                    else if (setup.Audio_Loudness == (int)ParamValue.ERROR) //This command is not supported by RCU
                     {
                         kComboLoudness.IsEnabled = false;
                     }
@@ -994,11 +994,11 @@ namespace Teltavex
 
 
 
-                    if (setup.Audio_Type == -500) //No Answer From RCU, -500 is returned
+                    if (setup.Audio_Type == (int)ParamValue.UNINITIALIZED) //No Answer From RCU, -500 is returned
                     {
                         finishSandClock = false;
                     }
-                    else if (setup.Audio_Type == -600) //This command is not supported by RCU
+                    else if (setup.Audio_Type == (int)ParamValue.ERROR) //This command is not supported by RCU
                     {
                         kComboType.IsEnabled = false;
                     }
@@ -1010,11 +1010,11 @@ namespace Teltavex
 
 
 
-                    if (setup.Audio_HDMI1 == -500) //No Answer From RCU, -500 is returned
+                    if (setup.Audio_HDMI1 == (int)ParamValue.UNINITIALIZED) //No Answer From RCU, -500 is returned
                     {
                         finishSandClock = false;
                     }
-                    else if (setup.Audio_HDMI1 == -600) //This command is not supported by RCU
+                    else if (setup.Audio_HDMI1 == (int)ParamValue.ERROR) //This command is not supported by RCU
                     {
                         kComboHDMI1.IsEnabled = false;
                     }
@@ -1026,11 +1026,11 @@ namespace Teltavex
 
 
 
-                    if (setup.Audio_HDMI2 == -500) //No Answer From RCU, -500 is returned
+                    if (setup.Audio_HDMI2 == (int)ParamValue.UNINITIALIZED) //No Answer From RCU, -500 is returned
                     {
                         finishSandClock = false;
                     }
-                    else if (setup.Audio_HDMI2 == -600) //This command is not supported by RCU
+                    else if (setup.Audio_HDMI2 == (int)ParamValue.ERROR) //This command is not supported by RCU
                     {
                         kComboHDMI2.IsEnabled = false;
                     }

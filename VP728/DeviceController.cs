@@ -249,7 +249,7 @@ namespace Teltavex
                 float w_factor = 1.0f;
                 if (mySetup.PipType == PIPType.PicInPic && mySetup.OutputResolution.Width > 960)
                 {
-                    w_factor = (float)960.0f / mySetup.OutputResolution.Width;
+                    w_factor = 960.0f / mySetup.OutputResolution.Width;
                 
                 }
 
@@ -373,8 +373,7 @@ namespace Teltavex
                 try
                 {
                     Image image = Image.FromFile(filename);
-                    image = InputPropertiesForm.ResizeImage(image, 32, 32);
-                    return image;
+                    return InputPropertiesForm.ResizeImage(image, 32, 32);
                 }
                 catch
                 {
@@ -825,8 +824,8 @@ namespace Teltavex
                             break;
                         }
                         factor = 5 - factor;
-                        int s = (int)(255 / factor);
-                        int f = (int)(255 / factor);
+                        int s = 255 / factor;
+                        int f = 255 / factor;
                         mySetup.PipSize.Height = s;
                         mySetup.PipSize.Width = f;
                         refreshsetup = true;
@@ -843,55 +842,55 @@ namespace Teltavex
                         break;
                     case "ASPECT_RATIO":
                         if (errorCode == 3)
-                            mySetup.AspectRatio = -600;
+                            mySetup.AspectRatio = (int)ParamValue.ERROR;
                         else
                             mySetup.AspectRatio = Convert.ToInt32(coord[3]);
                         break;
                     case "ZOOM_H_PAN":
                         if (errorCode == 3)
-                            mySetup.Zoom_H_Pan = -600;
+                            mySetup.Zoom_H_Pan = (int)ParamValue.ERROR;
                         else
                             mySetup.Zoom_H_Pan = Convert.ToInt32(coord[3]);
                         break;
                     case "ZOOM_V_PAN":
                         if (errorCode == 3)
-                            mySetup.Zoom_V_Pan = -600;
+                            mySetup.Zoom_V_Pan = (int)ParamValue.ERROR;
                         else
                             mySetup.Zoom_V_Pan = Convert.ToInt32(coord[3]);
                         break;
                     case "H_PAN":
                         if (errorCode == 3)
-                            mySetup.H_Pan = -600;
+                            mySetup.H_Pan = (int)ParamValue.ERROR;
                         else
                             mySetup.H_Pan = Convert.ToInt32(coord[3]);
                         break;
                     case "V_PAN":
                         if (errorCode == 3)
-                            mySetup.V_Pan = -600;
+                            mySetup.V_Pan = (int)ParamValue.ERROR;
                         else
                             mySetup.V_Pan = Convert.ToInt32(coord[3]);
                         break;
                     case "H_ZOOM":
                         if (errorCode == 3)
-                            mySetup.H_Zoom = -600;
+                            mySetup.H_Zoom = (int)ParamValue.ERROR;
                         else
                             mySetup.H_Zoom = Convert.ToInt32(coord[3]);
                         break;
                     case "V_ZOOM":
                         if (errorCode == 3)
-                            mySetup.V_Zoom = -600;
+                            mySetup.V_Zoom = (int)ParamValue.ERROR;
                         else
                             mySetup.V_Zoom = Convert.ToInt32(coord[3]);
                         break;
                     case "ZOOM":
                         if (errorCode == 3)
-                            mySetup.Zoom = -600;
+                            mySetup.Zoom = (int)ParamValue.ERROR;
                         else
                             mySetup.Zoom = Convert.ToInt32(coord[3]);
                         break;
                     case "CUSTOM_ZOOM":
                         if (errorCode == 3)
-                            mySetup.CustomZoom = -600;
+                            mySetup.CustomZoom = (int)ParamValue.ERROR;
                         else
                             mySetup.CustomZoom = Convert.ToInt32(coord[3]);
                         break;
@@ -901,62 +900,62 @@ namespace Teltavex
                         break;
                     case "INPUT_VOLUME":
                         if (errorCode == 3)
-                            mySetup.Audio_InputVolume = -600;
+                            mySetup.Audio_InputVolume = (int)ParamValue.ERROR;
                         else
                             mySetup.Audio_InputVolume = Convert.ToInt32(coord[3]);
                         break;
                     case "OUTPUT_VOLUME":
                         if (errorCode == 3)
-                            mySetup.Audio_OutputVolume = -600;
+                            mySetup.Audio_OutputVolume = (int)ParamValue.ERROR;
                         else
                             mySetup.Audio_OutputVolume = Convert.ToInt32(coord[3]);
                         refreshVolumeview = true;
                         break;
                     case "BASS":
                         if (errorCode == 3)
-                            mySetup.Audio_Bass = -600;
+                            mySetup.Audio_Bass = (int)ParamValue.ERROR;
                         else
                             mySetup.Audio_Bass = Convert.ToInt32(coord[3]);
                         break;
                     case "TREBLE":
                         if (errorCode == 3)
-                            mySetup.Audio_Treble = -600;
+                            mySetup.Audio_Treble = (int)ParamValue.ERROR;
                         else
                             mySetup.Audio_Treble = Convert.ToInt32(coord[3]);
                         break;
                     case "BALANCE":
                         if (errorCode == 3)
-                            mySetup.Audio_Balance = -600;
+                            mySetup.Audio_Balance = (int)ParamValue.ERROR;
                         else
                             mySetup.Audio_Balance = Convert.ToInt32(coord[3]);
                         break;
                     case "AUDIO_TYPE":
                         if (errorCode == 3)
-                            mySetup.Audio_Type = -600;
+                            mySetup.Audio_Type = (int)ParamValue.ERROR;
                         else
                             mySetup.Audio_Type = Convert.ToInt32(coord[3]);
                         break;
                     case "LOUDNESS":
                         if (errorCode == 3)
-                            mySetup.Audio_Loudness = -600;
+                            mySetup.Audio_Loudness = (int)ParamValue.ERROR;
                         else
                             mySetup.Audio_Loudness = Convert.ToInt32(coord[3]);
                         break;
                     case "AUDIO_DELAY":
                         if (errorCode == 3)
-                            mySetup.Audio_Delay = -600;
+                            mySetup.Audio_Delay = (int)ParamValue.ERROR;
                         else
                             mySetup.Audio_Delay = Convert.ToInt32(coord[3]);
                         break;
                     case "AUDIO_USER_DELAY":
                         if (errorCode == 3)
-                            mySetup.Audio_UserDelay = -600;
+                            mySetup.Audio_UserDelay = (int)ParamValue.ERROR;
                         else
                             mySetup.Audio_UserDelay = Convert.ToInt32(coord[3]);
                         break;
                     case "AUDIO_USB":
                         if (errorCode == 3)
-                            mySetup.Audio_USB = -600;
+                            mySetup.Audio_USB = (int)ParamValue.ERROR;
                         else
                             mySetup.Audio_USB = Convert.ToInt32(coord[3]);
                         break;
@@ -964,7 +963,7 @@ namespace Teltavex
                         if (!is730)
                         {
                             if (errorCode == 3)
-                                mySetup.Audio_HDMI1 = -600;
+                                mySetup.Audio_HDMI1 = (int)ParamValue.ERROR;
                             else
                                 mySetup.Audio_HDMI1 = Convert.ToInt32(coord[3]);
                         }
@@ -973,7 +972,7 @@ namespace Teltavex
                         if (!is730)
                         {
                             if (errorCode == 3)
-                                mySetup.Audio_HDMI2 = -600;
+                                mySetup.Audio_HDMI2 = (int)ParamValue.ERROR;
                             else
                                 mySetup.Audio_HDMI2 = Convert.ToInt32(coord[3]);
                         }
@@ -981,7 +980,7 @@ namespace Teltavex
                     case "AUDIO_HDMI1_730":
                         if(is730){
                             if (errorCode == 3)
-                                mySetup.Audio_HDMI1 = -600;
+                                mySetup.Audio_HDMI1 = (int)ParamValue.ERROR;
                             else
                                 mySetup.Audio_HDMI1 = Convert.ToInt32(coord[3]);
                         }
@@ -990,92 +989,92 @@ namespace Teltavex
                         if (is730)
                         {
                             if (errorCode == 3)
-                                mySetup.Audio_HDMI2 = -600;
+                                mySetup.Audio_HDMI2 = (int)ParamValue.ERROR;
                             else
                                 mySetup.Audio_HDMI2 = Convert.ToInt32(coord[3]);
                         }
                         break;
                     case "BRIGHTNESS":
                         if (errorCode == 3)
-                            mySetup.Image_Brightness = -600;
+                            mySetup.Image_Brightness = (int)ParamValue.ERROR;
                         else
                             mySetup.Image_Brightness = Convert.ToInt32(coord[3]);
                         break;
                     case "CONTRAST":
                         if (errorCode == 3)
-                            mySetup.Image_Contrast = -600;
+                            mySetup.Image_Contrast = (int)ParamValue.ERROR;
                         else
                             mySetup.Image_Contrast = Convert.ToInt32(coord[3]);
                         break;
                     case "COLOR":
                         if(errorCode == 3)
-                            mySetup.Image_Color= -600;
+                            mySetup.Image_Color= (int)ParamValue.ERROR;
                         else
                             mySetup.Image_Color = Convert.ToInt32(coord[3]);
                         break;
                     case "HUE":
                         if (errorCode == 3)
-                            mySetup.Image_Hue= -600;
+                            mySetup.Image_Hue= (int)ParamValue.ERROR;
                         else
                             mySetup.Image_Hue = Convert.ToInt32(coord[3]);
                         break;
                     case "SHARPNESS":
                         if (errorCode == 3)
-                            mySetup.Image_Sharp = -600;
+                            mySetup.Image_Sharp = (int)ParamValue.ERROR;
                         else
                             mySetup.Image_Sharp = Convert.ToInt32(coord[3]);
                         break;
                     case "NR_MOSQUITO":
                         if (errorCode == 3)
-                            mySetup.Image_NR_Mosquito = -600;
+                            mySetup.Image_NR_Mosquito = (int)ParamValue.ERROR;
                         else
                             mySetup.Image_NR_Mosquito = Convert.ToInt32(coord[3]);
                         break;
                     case "NR_TEMPORAL":
                         if (errorCode == 3)
-                            mySetup.Image_NR_Temporal = -600;
+                            mySetup.Image_NR_Temporal = (int)ParamValue.ERROR;
                         else
                             mySetup.Image_NR_Temporal = Convert.ToInt32(coord[3]);
                         break;
                     case "NR_BLOCK":
                         if (errorCode == 3)
-                            mySetup.Image_NR_Block = -600;
+                            mySetup.Image_NR_Block = (int)ParamValue.ERROR;
                         else
                             mySetup.Image_NR_Block = Convert.ToInt32(coord[3]);
                         break;
                     case "FILM_MODE":
                         if (errorCode == 3)
-                            mySetup.Image_FilmMode = -600;
+                            mySetup.Image_FilmMode = (int)ParamValue.ERROR;
                         else
                             mySetup.Image_FilmMode = Convert.ToInt32(coord[3]);
                         break;
                     case "GAMMA":
                         if(errorCode == 3)
-                            mySetup.Image_Gamma= -600;
+                            mySetup.Image_Gamma= (int)ParamValue.ERROR;
                         else
                             mySetup.Image_Gamma = Convert.ToInt32(coord[3]);
                         break;
                     case "DETAIL_ENANCE":
                         if (errorCode == 3)
-                            mySetup.Image_DetailEnhance = -600;
+                            mySetup.Image_DetailEnhance = (int)ParamValue.ERROR;
                         else
                             mySetup.Image_DetailEnhance = Convert.ToInt32(coord[3]);
                         break;
                     case "LUMA_TRANS_ENHANCE":
                         if (errorCode == 3)
-                            mySetup.Image_LumaEnhance = -600;
+                            mySetup.Image_LumaEnhance = (int)ParamValue.ERROR;
                         else
                             mySetup.Image_LumaEnhance = Convert.ToInt32(coord[3]);
                         break;
                     case "CHROMA_TRANS_ENHANCE":
                         if (errorCode == 3)
-                            mySetup.Image_ChromaEnhance= -600;
+                            mySetup.Image_ChromaEnhance= (int)ParamValue.ERROR;
                         else
                             mySetup.Image_ChromaEnhance= Convert.ToInt32(coord[3]);
                         break;
                     case "INPUT1_SOURCE_TYPE":
                         if (errorCode == 3)
-                            mySetup.Input1_SourceType= -600;
+                            mySetup.Input1_SourceType= (int)ParamValue.ERROR;
                         else
                             mySetup.Input1_SourceType= Convert.ToInt32(coord[3]);
                         refreshInputview = true;
@@ -1083,7 +1082,7 @@ namespace Teltavex
                         break;
                     case "INPUT2_SOURCE_TYPE":
                         if (errorCode == 3)
-                            mySetup.Input2_SourceType= -600;
+                            mySetup.Input2_SourceType= (int)ParamValue.ERROR;
                         else
                             mySetup.Input2_SourceType= Convert.ToInt32(coord[3]);
                         refreshInputview = true;
@@ -1091,7 +1090,7 @@ namespace Teltavex
                         break;
                     case "INPUT3_SOURCE_TYPE":
                         if (errorCode == 3)
-                            mySetup.Input3_SourceType= -600;
+                            mySetup.Input3_SourceType= (int)ParamValue.ERROR;
                         else
                             mySetup.Input3_SourceType= Convert.ToInt32(coord[3]);
                         refreshInputview = true;
@@ -1099,7 +1098,7 @@ namespace Teltavex
                         break;
                     case "INPUT4_SOURCE_TYPE":
                         if (errorCode == 3)
-                            mySetup.Input4_SourceType= -600;
+                            mySetup.Input4_SourceType= (int)ParamValue.ERROR;
                         else
                             mySetup.Input4_SourceType= Convert.ToInt32(coord[3]);
                         refreshInputview = true;
@@ -1107,7 +1106,7 @@ namespace Teltavex
                         break;
                     case "PC1_SOURCE_TYPE":
                         if (errorCode == 3)
-                            mySetup.PC1_SourceType = -600;
+                            mySetup.PC1_SourceType = (int)ParamValue.ERROR;
                         else
                             mySetup.PC1_SourceType = Convert.ToInt32(coord[3]);
                         refreshInputview = true;
@@ -1115,7 +1114,7 @@ namespace Teltavex
                         break;
                     case "PC2_SOURCE_TYPE":
                         if (errorCode == 3)
-                            mySetup.PC2_SourceType = -600;
+                            mySetup.PC2_SourceType = (int)ParamValue.ERROR;
                         else
                             mySetup.PC2_SourceType = Convert.ToInt32(coord[3]);
                         refreshInputview = true;
@@ -1123,7 +1122,7 @@ namespace Teltavex
                         break;
                     case "PC3_SOURCE_TYPE":
                         if (errorCode == 3)
-                            mySetup.PC3_SourceType = -600;
+                            mySetup.PC3_SourceType = (int)ParamValue.ERROR;
                         else
                             mySetup.PC3_SourceType = Convert.ToInt32(coord[3]);
                         refreshInputview = true;
@@ -1131,7 +1130,7 @@ namespace Teltavex
                         break;
                     case "PC4_SOURCE_TYPE":
                         if (errorCode == 3)
-                            mySetup.PC4_SourceType = -600;
+                            mySetup.PC4_SourceType = (int)ParamValue.ERROR;
                         else
                             mySetup.PC4_SourceType = Convert.ToInt32(coord[3]);
                         refreshInputview = true;
@@ -1139,56 +1138,56 @@ namespace Teltavex
                         break;
                     case "INPUT_IMAGE_NAME":
                         if (errorCode == 3)
-                            mySetup.Input_ImageName= -600;
+                            mySetup.Input_ImageName= (int)ParamValue.ERROR;
                         else
                             mySetup.Input_ImageName= Convert.ToInt32(coord[3]);
                         refreshInputview = true;
                         break;
                     case "INPUT_COLOR_FORMAT":
                         if (errorCode == 3)
-                            mySetup.Input_ColorFormat= -600;
+                            mySetup.Input_ColorFormat= (int)ParamValue.ERROR;
                         else
                             mySetup.Input_ColorFormat= Convert.ToInt32(coord[3]);
                         refreshInputview = true;
                         break;
                     case "INPUT_VIDEO_STANDARD":
                         if (errorCode == 3)
-                            mySetup.Input_VideoStandard = -600;
+                            mySetup.Input_VideoStandard = (int)ParamValue.ERROR;
                         else
                             mySetup.Input_VideoStandard = Convert.ToInt32(coord[3]);
                         refreshInputview = true;
                         break;
                     case "INPUT_H_POSITION":
                         if (errorCode == 3)
-                            mySetup.Input_HPosition= -600;
+                            mySetup.Input_HPosition= (int)ParamValue.ERROR;
                         else
                             mySetup.Input_HPosition = Convert.ToInt32(coord[3]);
                         refreshInputview = true;
                         break;
                     case "INPUT_V_POSITION":
                         if (errorCode == 3)
-                            mySetup.Input_VPosition = -600;
+                            mySetup.Input_VPosition = (int)ParamValue.ERROR;
                         else
                             mySetup.Input_VPosition = Convert.ToInt32(coord[3]);
                         refreshInputview = true;
                         break;
                     case "INPUT_FREQUENCY":
                         if (errorCode == 3)
-                            mySetup.Input_Frequency= -600;
+                            mySetup.Input_Frequency= (int)ParamValue.ERROR;
                         else
                             mySetup.Input_Frequency= Convert.ToInt32(coord[3]);
                         refreshInputview = true;
                         break;
                     case "INPUT_PHASE":
                         if (errorCode == 3)
-                            mySetup.Input_Phase= -600;
+                            mySetup.Input_Phase= (int)ParamValue.ERROR;
                         else
                             mySetup.Input_Phase= Convert.ToInt32(coord[3]);
                         refreshInputview = true;
                         break;
                     case "SLIDE_SHOW":
                         if (errorCode == 3)
-                            mySetup.Input_Slideshow= -600;
+                            mySetup.Input_Slideshow= (int)ParamValue.ERROR;
                         else
                             mySetup.Input_Slideshow= Convert.ToInt32(coord[3]);
                         refreshInputview = true;
@@ -1196,7 +1195,7 @@ namespace Teltavex
                     case "HDMI1_SWITCH":
                         if (!is730) {
                             if (errorCode == 3)
-                                mySetup.Input_HDMI1Switch = -600;
+                                mySetup.Input_HDMI1Switch = (int)ParamValue.ERROR;
                             else
                                 mySetup.Input_HDMI1Switch = Convert.ToInt32(coord[3]);
                             refreshInputview = true;
@@ -1205,7 +1204,7 @@ namespace Teltavex
                     case "HDMI2_SWITCH":
                         if (!is730) {
                             if (errorCode == 3)
-                                mySetup.Input_HDMI2Switch = -600;
+                                mySetup.Input_HDMI2Switch = (int)ParamValue.ERROR;
                             else
                                 mySetup.Input_HDMI2Switch = Convert.ToInt32(coord[3]);
                             refreshInputview = true;
@@ -1214,7 +1213,7 @@ namespace Teltavex
                     case "HDMI1_HDCP":
                         if (!is730) {
                             if (errorCode == 3)
-                                mySetup.Input_HDMI1_HDCP = -600;
+                                mySetup.Input_HDMI1_HDCP = (int)ParamValue.ERROR;
                             else
                                 mySetup.Input_HDMI1_HDCP = Convert.ToInt32(coord[3]);
                             refreshInputview = true;
@@ -1223,7 +1222,7 @@ namespace Teltavex
                     case "HDMI2_HDCP":
                         if (!is730) {
                             if (errorCode == 3)
-                                mySetup.Input_HDMI2_HDCP = -600;
+                                mySetup.Input_HDMI2_HDCP = (int)ParamValue.ERROR;
                             else
                                 mySetup.Input_HDMI2_HDCP = Convert.ToInt32(coord[3]);
                             refreshInputview = true;
@@ -1232,7 +1231,7 @@ namespace Teltavex
                     case "HDMI1_SWITCH_730":
                         if (is730) {
                             if (errorCode == 3)
-                                mySetup.Input_HDMI1Switch = -600;
+                                mySetup.Input_HDMI1Switch = (int)ParamValue.ERROR;
                             else
                                 mySetup.Input_HDMI1Switch = Convert.ToInt32(coord[3]);
                             refreshInputview = true;
@@ -1241,7 +1240,7 @@ namespace Teltavex
                     case "HDMI2_SWITCH_730":
                         if (is730) {
                             if (errorCode == 3)
-                                mySetup.Input_HDMI2Switch = -600;
+                                mySetup.Input_HDMI2Switch = (int)ParamValue.ERROR;
                             else
                                 mySetup.Input_HDMI2Switch = Convert.ToInt32(coord[3]);
                             refreshInputview = true;
@@ -1250,7 +1249,7 @@ namespace Teltavex
                     case "HDMI1_HDCP_730":
                         if (is730) {
                             if (errorCode == 3)
-                                mySetup.Input_HDMI1_HDCP = -600;
+                                mySetup.Input_HDMI1_HDCP = (int)ParamValue.ERROR;
                             else
                                 mySetup.Input_HDMI1_HDCP = Convert.ToInt32(coord[3]);
                             refreshInputview = true;
@@ -1259,7 +1258,7 @@ namespace Teltavex
                     case "HDMI2_HDCP_730":
                         if (is730) {
                             if (errorCode == 3)
-                                mySetup.Input_HDMI2_HDCP = -600;
+                                mySetup.Input_HDMI2_HDCP = (int)ParamValue.ERROR;
                             else
                                 mySetup.Input_HDMI2_HDCP = Convert.ToInt32(coord[3]);
                             refreshInputview = true;
@@ -1267,7 +1266,7 @@ namespace Teltavex
                         break;
                     case "PROJECTOR_APPLICATION":
                         if (errorCode == 3)
-                            mySetup.Projector_Type= -600;
+                            mySetup.Projector_Type= (int)ParamValue.ERROR;
                         else
                             mySetup.Projector_Type= Convert.ToInt32(coord[3]);
                         break;                    
@@ -1276,97 +1275,97 @@ namespace Teltavex
                         break;
                     case "PROJECTOR_LOCATION":
                         if (errorCode == 3)
-                            mySetup.Projector_Location= -600;
+                            mySetup.Projector_Location= (int)ParamValue.ERROR;
                         else
                             mySetup.Projector_Location= Convert.ToInt32(coord[3]);
                         break;
                     case "V_KEYSTONE":
                         if (errorCode == 3)
-                            mySetup.Projector_VKeystone = -600;
+                            mySetup.Projector_VKeystone = (int)ParamValue.ERROR;
                         else
                             mySetup.Projector_VKeystone = Convert.ToInt32(coord[3]);
                         break;
                     case "H_KEYSTONE":
                         if (errorCode == 3)
-                            mySetup.Projector_HKeystone= -600;
+                            mySetup.Projector_HKeystone= (int)ParamValue.ERROR;
                         else
                             mySetup.Projector_HKeystone= Convert.ToInt32(coord[3]);
                         break;
                     case "PICUSHION":
                         if (errorCode == 3)
-                            mySetup.Projector_Pincushion= -600;
+                            mySetup.Projector_Pincushion= (int)ParamValue.ERROR;
                         else
                             mySetup.Projector_Pincushion= Convert.ToInt32(coord[3]);
                         break;
                     case "ROTATION":
                         if (errorCode == 3)
-                            mySetup.Projector_Rotation= -600;
+                            mySetup.Projector_Rotation= (int)ParamValue.ERROR;
                         else
                             mySetup.Projector_Rotation= Convert.ToInt32(coord[3]);
                         break;
                     case "DIAGONAL_PROJECTION_TLX":
                         if (errorCode == 3)
-                            mySetup.Projector_Diagonal_TLX= -600;
+                            mySetup.Projector_Diagonal_TLX= (int)ParamValue.ERROR;
                         else
                             mySetup.Projector_Diagonal_TLX= Convert.ToInt32(coord[3]);
                         break;
                     case "DIAGONAL_PROJECTION_TLY":
                         if (errorCode == 3)
-                            mySetup.Projector_Diagonal_TLY= -600;
+                            mySetup.Projector_Diagonal_TLY= (int)ParamValue.ERROR;
                         else
                             mySetup.Projector_Diagonal_TLY= Convert.ToInt32(coord[3]);
                         break;
                     case "DIAGONAL_PROJECTION_TRX":
                         if (errorCode == 3)
-                            mySetup.Projector_Diagonal_TRX= -600;
+                            mySetup.Projector_Diagonal_TRX= (int)ParamValue.ERROR;
                         else
                             mySetup.Projector_Diagonal_TRX= Convert.ToInt32(coord[3]);
                         break;
                     case "DIAGONAL_PROJECTION_TRY":
                         if (errorCode == 3)
-                            mySetup.Projector_Diagonal_TRY= -600;
+                            mySetup.Projector_Diagonal_TRY= (int)ParamValue.ERROR;
                         else
                             mySetup.Projector_Diagonal_TRY= Convert.ToInt32(coord[3]);
                         break;
                     case "DIAGONAL_PROJECTION_BLX":
                         if (errorCode == 3)
-                            mySetup.Projector_Diagonal_BLX= -600;
+                            mySetup.Projector_Diagonal_BLX= (int)ParamValue.ERROR;
                         else
                             mySetup.Projector_Diagonal_BLX= Convert.ToInt32(coord[3]);
                         break;
                     case "DIAGONAL_PROJECTION_BLY":
                         if (errorCode == 3)
-                            mySetup.Projector_Diagonal_BLY= -600;
+                            mySetup.Projector_Diagonal_BLY= (int)ParamValue.ERROR;
                         else
                             mySetup.Projector_Diagonal_BLY= Convert.ToInt32(coord[3]);
                         break;
                     case "DIAGONAL_PROJECTION_BRX":
                         if (errorCode == 3)
-                            mySetup.Projector_Diagonal_BRX= -600;
+                            mySetup.Projector_Diagonal_BRX= (int)ParamValue.ERROR;
                         else
                             mySetup.Projector_Diagonal_BRX= Convert.ToInt32(coord[3]);
                         break;
                     case "DIAGONAL_PROJECTION_BRY":
                         if (errorCode == 3)
-                            mySetup.Projector_Diagonal_BRY= -600;
+                            mySetup.Projector_Diagonal_BRY= (int)ParamValue.ERROR;
                         else
                             mySetup.Projector_Diagonal_BRY= Convert.ToInt32(coord[3]);
                         break;
                     case "BACKGROUND_COLOR":
                         if (errorCode == 3)
-                            mySetup.BackgroundColor= -600;
+                            mySetup.BackgroundColor= (int)ParamValue.ERROR;
                         else
                             mySetup.BackgroundColor= Convert.ToInt32(coord[3]);
                         break;
                     case "BLANK_COLOR":
                         if (errorCode == 3)
-                            mySetup.BlankColor= -600;
+                            mySetup.BlankColor= (int)ParamValue.ERROR;
                         else
                             mySetup.BlankColor= Convert.ToInt32(coord[3]);
                         break;
                     case "LOGO":
                         if (errorCode == 3)
-                            mySetup.Logo= -600;
+                            mySetup.Logo= (int)ParamValue.ERROR;
                         else
                             mySetup.Logo= Convert.ToInt32(coord[3]);
                         break;

@@ -154,94 +154,94 @@ namespace Teltavex
         public Size PipSize = new Size(-1, -1);
 
         #region Basic Settings
-        public int Logo = -500;
-        public int BackgroundColor = -500;
-        public int BlankColor = -500;
+        public int Logo = (int)ParamValue.UNINITIALIZED;
+        public int BackgroundColor = (int)ParamValue.UNINITIALIZED;
+        public int BlankColor = (int)ParamValue.UNINITIALIZED;
         public int[] ResolutionModeSet = new int[3];
         #endregion
 
         #region Image
-        public int Image_Brightness = -500;
-        public int Image_Contrast = -500;
-        public int Image_Color = -500;
-        public int Image_Hue = -500;
-        public int Image_Sharp = -500;
-        public int Image_NR_Mosquito = -500;
-        public int Image_NR_Temporal = -500;
-        public int Image_NR_Block = -500;
-        public int Image_FilmMode = -500;
-        public int Image_Gamma = -500;
-        public int Image_DetailEnhance = -500;
-        public int Image_LumaEnhance = -500;
-        public int Image_ChromaEnhance = -500;
+        public int Image_Brightness = (int)ParamValue.UNINITIALIZED;
+        public int Image_Contrast = (int)ParamValue.UNINITIALIZED;
+        public int Image_Color = (int)ParamValue.UNINITIALIZED;
+        public int Image_Hue = (int)ParamValue.UNINITIALIZED;
+        public int Image_Sharp = (int)ParamValue.UNINITIALIZED;
+        public int Image_NR_Mosquito = (int)ParamValue.UNINITIALIZED;
+        public int Image_NR_Temporal = (int)ParamValue.UNINITIALIZED;
+        public int Image_NR_Block = (int)ParamValue.UNINITIALIZED;
+        public int Image_FilmMode = (int)ParamValue.UNINITIALIZED;
+        public int Image_Gamma = (int)ParamValue.UNINITIALIZED;
+        public int Image_DetailEnhance = (int)ParamValue.UNINITIALIZED;
+        public int Image_LumaEnhance = (int)ParamValue.UNINITIALIZED;
+        public int Image_ChromaEnhance = (int)ParamValue.UNINITIALIZED;
         #endregion
 
         #region Audio
-        public int Audio_InputVolume = -500;
-        public int Audio_OutputVolume = -500;
-        public int Audio_Bass = -500;
-        public int Audio_Treble = -500;
-        public int Audio_Balance = -500;
-        public int Audio_Type = -500;
-        public int Audio_Loudness = -500;
-        public int Audio_Delay = -500;
-        public int Audio_UserDelay = -500;
-        public int Audio_USB = -500;
-        public int Audio_HDMI1 = -500;
-        public int Audio_HDMI2 = -500;
+        public int Audio_InputVolume = (int)ParamValue.UNINITIALIZED;
+        public int Audio_OutputVolume = (int)ParamValue.UNINITIALIZED;
+        public int Audio_Bass = (int)ParamValue.UNINITIALIZED;
+        public int Audio_Treble = (int)ParamValue.UNINITIALIZED;
+        public int Audio_Balance = (int)ParamValue.UNINITIALIZED;
+        public int Audio_Type = (int)ParamValue.UNINITIALIZED;
+        public int Audio_Loudness = (int)ParamValue.UNINITIALIZED;
+        public int Audio_Delay = (int)ParamValue.UNINITIALIZED;
+        public int Audio_UserDelay = (int)ParamValue.UNINITIALIZED;
+        public int Audio_USB = (int)ParamValue.UNINITIALIZED;
+        public int Audio_HDMI1 = (int)ParamValue.UNINITIALIZED;
+        public int Audio_HDMI2 = (int)ParamValue.UNINITIALIZED;
         #endregion
 
         #region Inputs
-        public int Input1_SourceType = -500;
-        public int Input2_SourceType = -500;
-        public int Input3_SourceType = -500;
-        public int Input4_SourceType = -500;
-        public int PC1_SourceType = -500;
-        public int PC2_SourceType = -500;
-        public int PC3_SourceType = -500;
-        public int PC4_SourceType = -500;
-        public int Input_ImageName = -500;
-        public int Input_ColorFormat = -500;
-        public int Input_VideoStandard = -500;
-        public int Input_HPosition = -500;
-        public int Input_VPosition = -500;
-        public int Input_Frequency = -500;
-        public int Input_Phase = -500;
-        public int Input_AutoImage = -500;
-        public int Input_Slideshow = -500;
-        public int Input_HDMI1Switch = -500;
-        public int Input_HDMI2Switch = -500;
-        public int Input_HDMI1_HDCP = -500;
-        public int Input_HDMI2_HDCP = -500;
+        public int Input1_SourceType = (int)ParamValue.UNINITIALIZED;
+        public int Input2_SourceType = (int)ParamValue.UNINITIALIZED;
+        public int Input3_SourceType = (int)ParamValue.UNINITIALIZED;
+        public int Input4_SourceType = (int)ParamValue.UNINITIALIZED;
+        public int PC1_SourceType = (int)ParamValue.UNINITIALIZED;
+        public int PC2_SourceType = (int)ParamValue.UNINITIALIZED;
+        public int PC3_SourceType = (int)ParamValue.UNINITIALIZED;
+        public int PC4_SourceType = (int)ParamValue.UNINITIALIZED;
+        public int Input_ImageName = (int)ParamValue.UNINITIALIZED;
+        public int Input_ColorFormat = (int)ParamValue.UNINITIALIZED;
+        public int Input_VideoStandard = (int)ParamValue.UNINITIALIZED;
+        public int Input_HPosition = (int)ParamValue.UNINITIALIZED;
+        public int Input_VPosition = (int)ParamValue.UNINITIALIZED;
+        public int Input_Frequency = (int)ParamValue.UNINITIALIZED;
+        public int Input_Phase = (int)ParamValue.UNINITIALIZED;
+        public int Input_AutoImage = (int)ParamValue.UNINITIALIZED;
+        public int Input_Slideshow = (int)ParamValue.UNINITIALIZED;
+        public int Input_HDMI1Switch = (int)ParamValue.UNINITIALIZED;
+        public int Input_HDMI2Switch = (int)ParamValue.UNINITIALIZED;
+        public int Input_HDMI1_HDCP = (int)ParamValue.UNINITIALIZED;
+        public int Input_HDMI2_HDCP = (int)ParamValue.UNINITIALIZED;
         #endregion
 
         #region Projector
-        public int Projector_Type = -500;
-        public int Projector_Location = -500;
-        public int Projector_VKeystone = -500;
-        public int Projector_HKeystone = -500;
-        public int Projector_Rotation = -500;
-        public int Projector_Pincushion = -500;
-        public int Projector_Diagonal_TLX = -500;
-        public int Projector_Diagonal_TLY = -500;
-        public int Projector_Diagonal_TRX = -500;
-        public int Projector_Diagonal_TRY = -500;
-        public int Projector_Diagonal_BLX = -500;
-        public int Projector_Diagonal_BLY = -500;
-        public int Projector_Diagonal_BRX = -500;
-        public int Projector_Diagonal_BRY = -500;
+        public int Projector_Type = (int)ParamValue.UNINITIALIZED;
+        public int Projector_Location = (int)ParamValue.UNINITIALIZED;
+        public int Projector_VKeystone = (int)ParamValue.UNINITIALIZED;
+        public int Projector_HKeystone = (int)ParamValue.UNINITIALIZED;
+        public int Projector_Rotation = (int)ParamValue.UNINITIALIZED;
+        public int Projector_Pincushion = (int)ParamValue.UNINITIALIZED;
+        public int Projector_Diagonal_TLX = (int)ParamValue.UNINITIALIZED;
+        public int Projector_Diagonal_TLY = (int)ParamValue.UNINITIALIZED;
+        public int Projector_Diagonal_TRX = (int)ParamValue.UNINITIALIZED;
+        public int Projector_Diagonal_TRY = (int)ParamValue.UNINITIALIZED;
+        public int Projector_Diagonal_BLX = (int)ParamValue.UNINITIALIZED;
+        public int Projector_Diagonal_BLY = (int)ParamValue.UNINITIALIZED;
+        public int Projector_Diagonal_BRX = (int)ParamValue.UNINITIALIZED;
+        public int Projector_Diagonal_BRY = (int)ParamValue.UNINITIALIZED;
         #endregion
 
         #region Zoom
-        public int AspectRatio = -500;
-        public int H_Pan = -500;
-        public int V_Pan = -500;
-        public int H_Zoom = -500;
-        public int V_Zoom = -500;
-        public int Zoom = -500;
-        public int CustomZoom = -500;
-        public int Zoom_H_Pan = -500;
-        public int Zoom_V_Pan = -500;
+        public int AspectRatio = (int)ParamValue.UNINITIALIZED;
+        public int H_Pan = (int)ParamValue.UNINITIALIZED;
+        public int V_Pan = (int)ParamValue.UNINITIALIZED;
+        public int H_Zoom = (int)ParamValue.UNINITIALIZED;
+        public int V_Zoom = (int)ParamValue.UNINITIALIZED;
+        public int Zoom = (int)ParamValue.UNINITIALIZED;
+        public int CustomZoom = (int)ParamValue.UNINITIALIZED;
+        public int Zoom_H_Pan = (int)ParamValue.UNINITIALIZED;
+        public int Zoom_V_Pan = (int)ParamValue.UNINITIALIZED;
         #endregion
 
         #endregion Fields

@@ -167,9 +167,9 @@ namespace Teltavex
 
             try
             {
-                if (setup.Image_Brightness == -500)
+                if (setup.Image_Brightness == (int)ParamValue.UNINITIALIZED)
                     finishSandClock = false;
-                else if (setup.Image_Brightness == -600)
+                else if (setup.Image_Brightness == (int)ParamValue.ERROR)
                     kSliderBrightness.IsEnabled = false;
                 else
                 {
@@ -177,9 +177,9 @@ namespace Teltavex
                     kSliderBrightness.setLevel(setup.Image_Brightness);
                 }
 
-                if (setup.Image_Contrast == -500)
+                if (setup.Image_Contrast == (int)ParamValue.UNINITIALIZED)
                     finishSandClock = false;
-                else if (setup.Image_Contrast == -600)
+                else if (setup.Image_Contrast == (int)ParamValue.ERROR)
                     kSliderContrast.IsEnabled = false;
                 else
                 {
@@ -187,9 +187,9 @@ namespace Teltavex
                     kSliderContrast.setLevel(setup.Image_Contrast);
                 }
 
-                if (setup.Image_Color == -500)
+                if (setup.Image_Color == (int)ParamValue.UNINITIALIZED)
                     finishSandClock = false;
-                else if (setup.Image_Color == -600)
+                else if (setup.Image_Color == (int)ParamValue.ERROR)
                     kSliderColor.IsEnabled = false;
                 else
                 {
@@ -197,9 +197,9 @@ namespace Teltavex
                     kSliderColor.setLevel(setup.Image_Color);
                 }
 
-                if (setup.Image_Hue == -500)
+                if (setup.Image_Hue == (int)ParamValue.UNINITIALIZED)
                     finishSandClock = false;
-                else if (setup.Image_Hue == -600)
+                else if (setup.Image_Hue == (int)ParamValue.ERROR)
                     kSliderHue.IsEnabled = false;
                 else
                 {
@@ -207,9 +207,9 @@ namespace Teltavex
                     kSliderHue.setLevel(setup.Image_Hue);
                 }
 
-                if (setup.Image_Sharp == -500)
+                if (setup.Image_Sharp == (int)ParamValue.UNINITIALIZED)
                     finishSandClock = false;
-                else if (setup.Image_Sharp == -600)
+                else if (setup.Image_Sharp == (int)ParamValue.ERROR)
                     kSliderSharp.IsEnabled = false;
                 else
                 {
@@ -217,9 +217,9 @@ namespace Teltavex
                     kSliderSharp.setLevel(setup.Image_Sharp);
                 }
 
-                if (setup.Image_NR_Mosquito == -500)
+                if (setup.Image_NR_Mosquito == (int)ParamValue.UNINITIALIZED)
                     finishSandClock = false;
-                else if (setup.Image_NR_Mosquito == -600)
+                else if (setup.Image_NR_Mosquito == (int)ParamValue.ERROR)
                     kComboMosquito.IsEnabled = false;
                 else
                 {
@@ -227,9 +227,9 @@ namespace Teltavex
                     kComboMosquito.setSelectedItem(setup.Image_NR_Mosquito, true);
                 }
 
-                if (setup.Image_NR_Temporal == -500)
+                if (setup.Image_NR_Temporal == (int)ParamValue.UNINITIALIZED)
                     finishSandClock = false;
-                else if (setup.Image_NR_Temporal == -600)
+                else if (setup.Image_NR_Temporal == (int)ParamValue.ERROR)
                     kComboTemporal.IsEnabled = false;
                 else
                 {
@@ -237,9 +237,9 @@ namespace Teltavex
                     kComboTemporal.setSelectedItem(setup.Image_NR_Temporal, true);
                 }
 
-                if (setup.Image_NR_Block == -500)
+                if (setup.Image_NR_Block == (int)ParamValue.UNINITIALIZED)
                     finishSandClock = false;
-                else if (setup.Image_NR_Block == -600)
+                else if (setup.Image_NR_Block == (int)ParamValue.ERROR)
                     kComboBlock.IsEnabled = false;
                 else
                 {
@@ -247,9 +247,9 @@ namespace Teltavex
                     kComboBlock.setSelectedItem(setup.Image_NR_Block, true);
                 }
 
-                if (setup.Image_FilmMode == -500)
+                if (setup.Image_FilmMode == (int)ParamValue.UNINITIALIZED)
                     finishSandClock = false;
-                else if (setup.Image_FilmMode == -600)
+                else if (setup.Image_FilmMode == (int)ParamValue.ERROR)
                     kComboFilmMode.IsEnabled = false;
                 else
                 {
@@ -257,9 +257,9 @@ namespace Teltavex
                     kComboFilmMode.setSelectedItem(setup.Image_FilmMode, true);
                 }
 
-                if (setup.Image_Gamma == -500)
+                if (setup.Image_Gamma == (int)ParamValue.UNINITIALIZED)
                     finishSandClock = false;
-                else if (setup.Image_Gamma == -600)
+                else if (setup.Image_Gamma == (int)ParamValue.ERROR)
                     kComboGamma.IsEnabled = false;
                 else
                 {
@@ -267,9 +267,9 @@ namespace Teltavex
                     kComboGamma.setSelectedItem(setup.Image_Gamma, true);
                 }
 
-                if (setup.Image_DetailEnhance == -500)
+                if (setup.Image_DetailEnhance == (int)ParamValue.UNINITIALIZED)
                     finishSandClock = false;
-                else if (setup.Image_DetailEnhance == -600)
+                else if (setup.Image_DetailEnhance == (int)ParamValue.ERROR)
                     kComboDtailEnhance.IsEnabled = false;
                 else
                 {
@@ -277,9 +277,9 @@ namespace Teltavex
                     kComboDtailEnhance.setSelectedItem(setup.Image_DetailEnhance, true);
                 }
 
-                if (setup.Image_LumaEnhance == -500)
+                if (setup.Image_LumaEnhance == (int)ParamValue.UNINITIALIZED)
                     finishSandClock = false;
-                else if (setup.Image_LumaEnhance == -600)
+                else if (setup.Image_LumaEnhance == (int)ParamValue.ERROR)
                     kComboLuma.IsEnabled = false;
                 else
                 {
@@ -287,9 +287,9 @@ namespace Teltavex
                     kComboLuma.setSelectedItem(setup.Image_LumaEnhance, true);
                 }
 
-                if (setup.Image_ChromaEnhance == -500)
+                if (setup.Image_ChromaEnhance == (int)ParamValue.UNINITIALIZED)
                     finishSandClock = false;
-                else if (setup.Image_ChromaEnhance == -600)
+                else if (setup.Image_ChromaEnhance == (int)ParamValue.ERROR)
                     kComboChroma.IsEnabled = false;
                 else
                 {

@@ -899,17 +899,17 @@ namespace Teltavex
                         kSliderVKeystone.IsEnabled = true;
                         kButtonReset.Enabled = true;
 
-                        if (setup.Projector_HKeystone == -500)
+                        if (setup.Projector_HKeystone == (int)ParamValue.UNINITIALIZED)
                             close = false;
                         else
                             kSliderHKeystone.setLevel(setup.Projector_HKeystone);
 
-                        if (setup.Projector_VKeystone == -500)
+                        if (setup.Projector_VKeystone == (int)ParamValue.UNINITIALIZED)
                             close = false;
                         else
                             kSliderVKeystone.setLevel(setup.Projector_VKeystone);
 
-                        if (setup.Projector_Pincushion == -500)
+                        if (setup.Projector_Pincushion == (int)ParamValue.UNINITIALIZED)
                             close = false;
                         else
                             kSliderPincushion.setLevel(setup.Projector_Pincushion);
@@ -952,12 +952,12 @@ namespace Teltavex
                         nudDiagonalBLX.Value = setup.Projector_Diagonal_BLX;
                         nudDiagonalBLY.Value = setup.Projector_Diagonal_BLY;
 
-                        if (setup.Projector_Diagonal_BRX == -500)
+                        if (setup.Projector_Diagonal_BRX == (int)ParamValue.UNINITIALIZED)
                             close = false;
                         else
                             nudDiagonalBRX.Value = setup.Projector_Diagonal_BRX;
 
-                        if (setup.Projector_Diagonal_BRY == -500)
+                        if (setup.Projector_Diagonal_BRY == (int)ParamValue.UNINITIALIZED)
                             close = false;
                         else
                             nudDiagonalBRY.Value = setup.Projector_Diagonal_BRY;
@@ -970,7 +970,7 @@ namespace Teltavex
                         kSliderHKeystone.IsEnabled = false;
                         kSliderPincushion.IsEnabled = true;
 
-                        if (setup.Projector_Pincushion == -500)
+                        if (setup.Projector_Pincushion == (int)ParamValue.UNINITIALIZED)
                             close = false;
                         else
                             kSliderPincushion.setLevel(setup.Projector_Pincushion);
@@ -979,7 +979,7 @@ namespace Teltavex
                         kButtonReset.Enabled = true;
                         kSliderRotation.IsEnabled = true;
 
-                        if (setup.Projector_Rotation == -500)
+                        if (setup.Projector_Rotation == (int)ParamValue.UNINITIALIZED)
                             close = false;
                         else
                             kSliderRotation.setLevel(setup.Projector_Rotation);
