@@ -13,8 +13,8 @@ namespace Teltavex
     {
         //============================================================ variables
 
-        private const int NoAnswer = -500;
-        private const int NotSupported = -600;
+        private const int NoAnswer = (int)ParamValue.UNINITIALIZED;
+        private const int NotSupported = (int)ParamValue.ERROR;
 
         private Connection connect;
         private DeviceSetup setup;
