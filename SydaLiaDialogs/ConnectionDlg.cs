@@ -270,7 +270,7 @@ namespace SydaLiaDialogs
                     param.ipAddress = IPAddress.Parse(ip);
                     try { param.port = Int32.Parse(tb_udpPort.EditText); }
                     catch { param.port = 50000; }
-                    param.connection_type = CONNECTION_TYPE.UDP;
+                    param.connection_type = CONNECTION_TYPE.TCP;
                     p = param;
 
                     ConnectionTCP tcp = new ConnectionTCP();
@@ -363,6 +363,8 @@ namespace SydaLiaDialogs
                         this.DialogResult = DialogResult.OK;
                     }
                 }
+                else
+                    connect.Disconnect(); //no answer: release the port and the receive thread
 
             }
             catch (Exception ex)
@@ -425,6 +427,7 @@ namespace SydaLiaDialogs
             SydaLia.Properties.Settings.Default.udpAddress = tb_udpAddress.getText();
             SydaLia.Properties.Settings.Default.udpPort = tb_udpPort.EditText;
             SydaLia.Properties.Settings.Default.serialPort = cmbxSerialPort.Text;
+            SydaLia.Properties.Settings.Default.serialBaud = cmbxSerialBaudRate.Text;
             SydaLia.Properties.Settings.Default.usbPort = cmbUSBPorts.Text;
             SydaLia.Properties.Settings.Default.connectionSelected = rbnEthernet.Checked ? "UDP" : (rbnUSB.Checked ? "USB" : "RS232");
             SydaLia.Properties.Settings.Default.Save();

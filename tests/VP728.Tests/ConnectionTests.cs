@@ -230,6 +230,7 @@ namespace VP728.Tests
                 try
                 {
                     Assert.IsType<ConnectionTCP>(dlg.connect);
+                    Assert.Equal(CONNECTION_TYPE.TCP, dlg.connect.getConnectionParams().connection_type);
                     Assert.True(dlg.connect.isConnected());
                     Assert.Equal(DialogResult.OK, dlg.DialogResult);
 
@@ -252,6 +253,39 @@ namespace VP728.Tests
                 Assert.NotEqual(DialogResult.OK, dlg.DialogResult);
             }
             finally { Loopback.Close(dlg); }
+        }
+
+        [Fact]
+        public void OverTcp_DeviceDoesNotAnswer_ThenCancel_TheConnectionIsClosed()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            ConnectionDlg dlg = Loopback.Connect(((IPEndPoint)listener.LocalEndpoint).Port, false, ProtocolName.PTeltavex728);
+            try
+            {
+                Ui.Call(dlg, "btn_cancel_Click", dlg, EventArgs.Empty);
+                using (TcpClient device = listener.AcceptTcpClient())
+                {
+                    device.ReceiveTimeout = 3000;
+                    var buffer = new byte[1024];
+                    while (device.GetStream().Read(buffer, 0, buffer.Length) > 0) { } // times out while the dialog's end stays open
+                }
+            }
+            finally { Loopback.Close(dlg); listener.Stop(); }
+        }
+
+        [Fact]
+        public void SerialBaudRate_ChosenThenCancelled_IsShownNextTime()
+        {
+            var first = new ConnectionDlg();
+            string before = first.cmbxSerialBaudRate.Text;
+            string chosen = before == "9600" ? "115200" : "9600";
+            first.Show();
+            first.cmbxSerialBaudRate.Text = chosen;
+            Ui.Call(first, "btn_cancel_Click", first, EventArgs.Empty);
+            var next = new ConnectionDlg();
+            try { Assert.Equal(chosen, next.cmbxSerialBaudRate.Text); }
+            finally { next.cmbxSerialBaudRate.Text = before; Ui.Call(next, "saveProperties"); next.Dispose(); }
         }
 
         [Fact]
