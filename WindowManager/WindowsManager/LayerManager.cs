@@ -193,7 +193,8 @@ namespace WindowsManager
         /// <param name="originalFrameSize">the original input frame size</param>
         /// <param name="originalWindowSize">the original window size</param>
         /// <param name="originalWindowLocation">the original window location</param>
-        public void setPanelWindow(int panelIndex, Size originalFrameSize, Size originalWindowSize, Point originalWindowLocation)
+        /// <returns>false when the window cannot be placed in that panel</returns>
+        public bool setPanelWindow(int panelIndex, Size originalFrameSize, Size originalWindowSize, Point originalWindowLocation)
         {
             try
             {
@@ -209,9 +210,11 @@ namespace WindowsManager
                 int y = (int)Math.Round((originalWindowLocation.Y / ratioY), 0);
                 y += (int)(panelSize.Width * tangent);
                 panelsWindow[panelIndex].Location = new Point(x, y);
+                return true;
             }
             catch (Exception)
             {
+                return false;
             }
         }
 
@@ -362,8 +365,9 @@ namespace WindowsManager
         /// <param name="e">the graphic elements</param>
         private void LayerManager_Paint(object sender, PaintEventArgs e)
         {
-            if (this._backBuffer == null)
+            if (this._backBuffer == null || this._backBuffer.Size != this.ClientSize)
             {
+                this._backBuffer?.Dispose();
                 this._backBuffer = new Bitmap(this.ClientSize.Width, this.ClientSize.Height);
             }
             Graphics g = Graphics.FromImage(this._backBuffer);
@@ -375,9 +379,10 @@ namespace WindowsManager
                 {
                     int panelId = (int)panel.Tag;
                     g.DrawImage(transparentImage, panel.Location);
-                    SolidBrush brush = new SolidBrush(windowColor);
-                    g.FillPolygon(brush, getPanelPolygonLS(panelId, panel));
-                    g.DrawString(Char.ConvertFromUtf32(65 + panelsOrder[panelId]).ToString(), new Font("Tahoma", 9, FontStyle.Bold), Brushes.Black, new PointF(panel.Location.X + 5, (panel.Height - 20)));
+                    using (SolidBrush brush = new SolidBrush(windowColor))
+                        g.FillPolygon(brush, getPanelPolygonLS(panelId, panel));
+                    using (Font font = new Font("Tahoma", 9, FontStyle.Bold))
+                        g.DrawString(Char.ConvertFromUtf32(65 + panelsOrder[panelId]).ToString(), font, Brushes.Black, new PointF(panel.Location.X + 5, (panel.Height - 20)));
                 }
             }
             g.Dispose();

@@ -77,15 +77,16 @@ namespace WindowsManager {
 
             //width
             SizeF size = gr.MeasureString(widthS, font);
-            gr.DrawString(widthS, font, new System.Drawing.SolidBrush(Color.White), width / 2 - size.Width / 2, 0);
+            gr.DrawString(widthS, font, Brushes.White, width / 2 - size.Width / 2, 0);
 
             //height
             size = gr.MeasureString(heightS, font);
             gr.TranslateTransform(0, size.Width);
             gr.RotateTransform(-90);
-            gr.DrawString(heightS, font, new System.Drawing.SolidBrush(Color.White), -(height / 2 - size.Height / 2), 0);
+            gr.DrawString(heightS, font, Brushes.White, -(height / 2 - size.Height / 2), 0);
 
             gr.ResetTransform();
+            font.Dispose();
 
 
         }

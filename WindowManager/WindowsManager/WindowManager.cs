@@ -284,7 +284,7 @@ namespace WindowsManager
                 if (freeze)
                     panels[index].BackColor = colorList[(int)colorListIndex.FREEZE_BACKGROUND];
                 else
-                    panels[index].BackColor = colorList[(int)colorListIndex.PANEL_1 + index];
+                    panels[index].BackColor = colorList[(int)colorListIndex.PANEL_1 + index % 4];
             panels[index].Invalidate();
         }
 
@@ -300,7 +300,7 @@ namespace WindowsManager
         */
         public void addPanelChangingColor()
         {
-            this.addPanel(colorList[(int)colorListIndex.PANEL_1 + panelCount]);
+            this.addPanel(colorList[(int)colorListIndex.PANEL_1 + panelCount % 4]);
         }
         public void addPanel(Color color)
         {
@@ -407,7 +407,7 @@ namespace WindowsManager
             for(int i=0;i<5;i++)
             {
                 int panelIndex = 3-i;
-                if(panelIndex != actualPanelIndex)
+                if(panelIndex != actualPanelIndex && panelIndex < panelCount)
                 {
                     if (panelIndex < 0)
                         panelIndex = actualPanelIndex;
@@ -419,6 +419,7 @@ namespace WindowsManager
                     }
                     SolidBrush background = new SolidBrush(panels[panelIndex].BackColor);
                     g.FillRectangle(background, rect);
+                    background.Dispose();
                 }
             }
             Pen pen = new Pen(Color.White, 3);
@@ -433,6 +434,7 @@ namespace WindowsManager
             endPoint = new Point(actualPanel.Size.Width - 10, actualPanel.Size.Height - 10);
             Point[] pts1 = new Point[2] { startPoint, endPoint };
             g.DrawPolygon(pen, pts1);
+            pen.Dispose();
 
             g.Dispose();
             e.Graphics.DrawImageUnscaled(_enlargedZoomBackBuffer, 0, 0);
@@ -458,6 +460,7 @@ namespace WindowsManager
             endPoint = new Point(actualPanel.Size.Width - 10, actualPanel.Size.Height - 10);
             Point[] pts1 = new Point[2] { startPoint, endPoint };
             g.DrawPolygon(pen, pts1);
+            pen.Dispose();
             
             g.Dispose();
             e.Graphics.DrawImageUnscaled(_zoomBackBuffer, 0, 0);
@@ -505,7 +508,9 @@ namespace WindowsManager
                         g.DrawLine(System.Drawing.Pens.Silver, lines[i][0], lines[i][1]);
                     }
                 }
-                g.DrawString(actualPanel.Name, new Font("Tahoma", 15, FontStyle.Bold), nameBrush, new PointF(5f, 5f));
+                using (Font font = new Font("Tahoma", 15, FontStyle.Bold))
+                    g.DrawString(actualPanel.Name, font, nameBrush, new PointF(5f, 5f));
+                nameBrush.Dispose();
 
                 Pen pen = new Pen(color, 1f);
                 System.Drawing.PointF[] drawPoints = new System.Drawing.PointF[]{
@@ -516,19 +521,25 @@ namespace WindowsManager
                 new System.Drawing.PointF(1f, 1f)                
                 };
                 g.DrawLines(pen, drawPoints);
+                pen.Dispose();
                 if (resizable)
                 {
                     Image image = global::WindowManager.Properties.Resources.reziseIcon;
                     if (resizableH[index] && resizableW[index])
                         g.DrawImage(image, actualPanel.Size.Width - image.Width - 5, actualPanel.Size.Height - image.Height - 5, image.Width, image.Height);
+                    image.Dispose();
                     image = global::WindowManager.Properties.Resources.reziseIconH;
                     if (resizableW[index])
                         g.DrawImage(image, actualPanel.Size.Width - image.Width - 3, actualPanel.Size.Height / 2 - image.Height / 2, image.Width, image.Height);
+                    image.Dispose();
                     image = global::WindowManager.Properties.Resources.reziseIconV;
                     if (resizableH[index])
                         g.DrawImage(image, actualPanel.Size.Width / 2 - image.Width / 2, actualPanel.Size.Height - image.Height - 3, image.Width, image.Height);
+                    image.Dispose();
                 }
             }
+            else
+                g.Clear(Color.Transparent);
             g.Dispose();
             e.Graphics.DrawImageUnscaled(_backBuffer, 0, 0);
         }
@@ -647,7 +658,8 @@ namespace WindowsManager
         {
             this.showPanel(true, this.actualPanelIndex);
             setWindowLocation(actualPanelIndex, 0, 0);
-            setWindowSize(actualPanelIndex, this.outputSize.Width, outputSize.Height);
+            if (!setWindowSize(actualPanelIndex, this.outputSize.Width, outputSize.Height))
+                return;
             // Call settings Changed
             SettingsChanged?.Invoke();
         }
@@ -1138,9 +1150,9 @@ namespace WindowsManager
             return outputSize;
         }
         /**
-         * Sets or change the size of window.
+         * Sets or change the size of window; false when it cannot be applied.
          */
-        public void setWindowSize(int index, int width, int height)
+        public bool setWindowSize(int index, int width, int height)
         {
             try
             {
@@ -1162,10 +1174,11 @@ namespace WindowsManager
                         actualPanel.Update();
                     }
                 }
+                return true;
             }
             catch(Exception exception)
             {
-
+                return false;
             }
         }
 
@@ -1498,6 +1511,9 @@ namespace WindowsManager
 
         private void WindowManager_SizeChanged(object sender, EventArgs e)
         {
+            _backBuffer?.Dispose();
+            _zoomBackBuffer?.Dispose();
+            _enlargedZoomBackBuffer?.Dispose();
             _backBuffer = null;
             _zoomBackBuffer = null;
             _enlargedZoomBackBuffer = null;

@@ -40,6 +40,8 @@ namespace WindowsManager
             {
                 components.Dispose();
             }
+            if (disposing)
+                _backBuffer?.Dispose();
             base.Dispose(disposing);
         }
 
@@ -165,7 +167,10 @@ namespace WindowsManager
         private void ZoomManager_Paint(object sender, PaintEventArgs e)
         {
             if (_backBuffer == null || _backBuffer.Size != ClientSize)
+            {
+                _backBuffer?.Dispose();
                 _backBuffer = new Bitmap(ClientSize.Width, ClientSize.Height);
+            }
 
             var gr = Graphics.FromImage(_backBuffer);
             gr.Clear(Color.DarkGreen);
@@ -204,10 +209,12 @@ namespace WindowsManager
 
 
             Point center = new Point(picWidth / 2, picHeight / 2);
-            gr.DrawString(getZoomStr() + "x", new Font("Tahoma", 15, FontStyle.Bold), Brushes.White, center);
+            Font font = new Font("Tahoma", 15, FontStyle.Bold);
+            gr.DrawString(getZoomStr() + "x", font, Brushes.White, center);
 
             int chTxtOffset = 10;
-            gr.DrawString("CH " + (selectedChannel + 1), new Font("Tahoma", 15, FontStyle.Bold), Brushes.White, chTxtOffset, chTxtOffset);
+            gr.DrawString("CH " + (selectedChannel + 1), font, Brushes.White, chTxtOffset, chTxtOffset);
+            font.Dispose();
             
 
             //Draw zoom-scaled markers along the top and left edges
@@ -217,12 +224,14 @@ namespace WindowsManager
 
             int crossHeight = picHeight / 150 * (int)(zoom * 10);
             gr.DrawLine(linesPen, 5, (picHeight / 2) - (crossHeight / 2), 5, (picHeight / 2) + (crossHeight / 2));
+            linesPen.Dispose();
 
 
             //miniatura imagem
 
             SolidBrush dimW = new SolidBrush(Color.FromArgb(128,255,255,255));
             gr.FillRectangle(dimW, Width - 61, Height - 61, 51, 51); 
+            dimW.Dispose();
 
            
 
@@ -234,6 +243,7 @@ namespace WindowsManager
             Console.WriteLine("Size :" + previewWidth);
             dimW = new SolidBrush(Color.FromArgb(200, 128, 128, 255));
             gr.FillRectangle(dimW, Width - previewLeft, Height - previewTop, previewWidth, previewHeight);
+            dimW.Dispose();
             
             gr.Dispose();
             e.Graphics.DrawImageUnscaled(_backBuffer, 0, 0);

@@ -139,6 +139,68 @@ namespace VP728.Tests
             }
         }
 
+        [Fact]
+        public void WindowManager_WindowsPastTheFourthTakeTheWindowColorsInTurn()
+        {
+            using (var form = new Form())
+            {
+                var wm = Preview(form, 0);
+                for (int i = 0; i < 5; i++)
+                    wm.addPanelChangingColor();
+                Color first = wm.Controls["CH 1"].BackColor;
+                Assert.Equal(first, wm.Controls["CH 5"].BackColor);
+
+                wm.Ordered = true;
+                wm.freezeWindow(4, true);
+                wm.freezeWindow(4, false);
+                Assert.Equal(first, wm.Controls["CH 5"].BackColor);
+            }
+        }
+
+        [Fact]
+        public void WindowManager_SizeThatCannotBeApplied_IsReportedAndNotAnnounced()
+        {
+            using (var form = new Form())
+            {
+                var wm = Preview(form, 1);
+                int announced = 0;
+                wm.SettingsChanged += () => announced++;
+                Assert.False(wm.setWindowSize(3, 640, 360));
+                Assert.True(wm.setWindowSize(0, 640, 360));
+
+                wm.Size = Size.Empty;
+                wm.full();
+                Assert.Equal(0, announced);
+            }
+        }
+
+        [Fact]
+        public void WindowManager_UnfrozenWindowWithAnImage_ShowsTheImage()
+        {
+            using (var form = new Form())
+            {
+                var wm = Preview(form, 2);
+                wm.split();
+                Painted(wm.Controls["CH 1"]);
+                var red = new Bitmap(8, 8);
+                using (Graphics g = Graphics.FromImage(red))
+                    g.Clear(Color.Red);
+                wm.setImage(1, red);
+                wm.freeze(true, "");
+                wm.freeze(false, "");
+
+                Control second = wm.Controls["CH 2"];
+                var shot = new Bitmap(second.Width, second.Height);
+                using (Graphics g = Graphics.FromImage(shot))
+                {
+                    var e = new PaintEventArgs(g, new Rectangle(Point.Empty, second.Size));
+                    Raise(second, "OnPaintBackground", e);
+                    Raise(second, "OnPaint", e);
+                }
+                Assert.Equal(Color.Red.ToArgb(), shot.GetPixel(second.Width / 2, second.Height / 2).ToArgb());
+            }
+        }
+
         // Paints a control into a bitmap of its size, as the screen would.
         static Bitmap Painted(Control control)
         {
@@ -165,6 +227,17 @@ namespace VP728.Tests
                 Painted(enlarged);
                 wm.Size = new Size(300, 240);
                 Assert.Equal(Color.White.ToArgb(), Painted(enlarged).GetPixel(2, 200).ToArgb()); // its frame's left edge
+            }
+        }
+
+        [Fact]
+        public void WindowManager_EnlargedZoomPaintsWithFewerThanFourWindows()
+        {
+            using (var form = new Form())
+            {
+                var wm = Preview(form, 2);
+                wm.addZoomPanel();
+                Painted(Ui.Get<Panel>(wm, "enlargedZoomPanel"));
             }
         }
 
@@ -228,6 +301,29 @@ namespace VP728.Tests
             Raise(first, "OnMouseUp", drop);
             Assert.Equal(new[] { 2, 0, 1 }, layers.GetLayersOrder());
             Assert.Equal(new[] { 0, 2 }, changes);
+        }
+
+        [Fact]
+        public void LayerManager_EnlargedAfterAPaint_PaintsItsNewArea()
+        {
+            var image = new Bitmap(20, 40);
+            using (Graphics g = Graphics.FromImage(image))
+                g.Clear(Color.Red);
+            var layers = new LayerManager { TransparentImage = image, Size = new Size(100, 150) };
+            Painted(layers);
+            layers.Size = new Size(388, 150);
+            layers.addPanel(new Size(20, 40), new Point(300, 5));
+            Assert.Equal(Color.Red.ToArgb(), Painted(layers).GetPixel(310, 10).ToArgb());
+        }
+
+        [Fact]
+        public void LayerManager_SetPanelWindow_ReportsAWindowItCannotPlace()
+        {
+            var layers = Layers(new List<int>());
+            Assert.True(layers.setPanelWindow(0, new Size(1280, 720), new Size(640, 360), Point.Empty));
+            Assert.False(layers.setPanelWindow(7, new Size(1280, 720), new Size(640, 360), Point.Empty));
+            layers.Controls["CH 2"].Width = 0;
+            Assert.False(layers.setPanelWindow(1, new Size(1280, 720), new Size(640, 360), Point.Empty));
         }
 
         [Fact]
