@@ -42,7 +42,7 @@ namespace SydaLia.Protocols
         public override string GetCommand(string commandName, string[] parameterList, bool isGet, bool isRequest)
         {
             var cmd = xmlParser.GetCommand(commandName, isGet, isRequest);
-            if (parameterList == null)
+            if (parameterList == null || parameterList.Length == 0)
             {
                 return cmd + "\r";
             }
@@ -59,7 +59,7 @@ namespace SydaLia.Protocols
             int kid)
         {
             var cmd = xmlParser.GetCommand(commandName, isGet, isRequest);
-            if (parameterList == null)
+            if (parameterList == null || parameterList.Length == 0)
             {
                 return cmd + "\r";
             }

@@ -35,7 +35,7 @@ namespace SydaLia.Protocols
         public override string GetCommand(string commandName, string[] parameterList, bool isGet, bool isRequest)
         {
             var cmd = xmlParser.GetCommand(commandName, isGet, isRequest);
-            if (parameterList == null)
+            if (parameterList == null || parameterList.Length == 0)
             {
                 return "#" + cmd + "\r";
             }
@@ -52,7 +52,7 @@ namespace SydaLia.Protocols
             int kid)
         {
             var cmd = xmlParser.GetCommand(commandName, isGet, isRequest);
-            if (parameterList == null)
+            if (parameterList == null || parameterList.Length == 0)
             {
                 return "#" + kid + "@" + cmd + "\r";
             }
@@ -228,8 +228,9 @@ namespace SydaLia.Protocols
                         }
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    Console.WriteLine(ex.Message);
                 }
             }
         }

@@ -38,7 +38,7 @@ namespace SydaLia.Protocols
 
             string commandString = xmlParser.GetCommand(commandName, isGet, isRequest);
 
-            if (parameterList == null)
+            if (parameterList == null || parameterList.Length == 0)
             {
                 return "#" + commandString + "\r";
             }
@@ -59,7 +59,7 @@ namespace SydaLia.Protocols
 
             string commandString = xmlParser.GetCommand(commandName, isGet, isRequest);
 
-            if (parameterList == null)
+            if (parameterList == null || parameterList.Length == 0)
             {
                 return "#"+ kid +"@" + commandString + "\r";
             }
@@ -155,7 +155,7 @@ namespace SydaLia.Protocols
 
                 string[] splited1 = data.Split(' ');
 
-                string par = data.Substring(data.IndexOf(' '));
+                string par = data.Contains(" ") ? data.Substring(data.IndexOf(' ')) : "";
                 string[] parameters = par.Split(',');
 
                 for (int i = 0; i < parameters.Length; i ++ )
@@ -230,7 +230,7 @@ namespace SydaLia.Protocols
 
                 bool isGet = false;
                 string com = GetXmlParser().FindCommandByResponse(command,ref isGet);
-                if (string.IsNullOrEmpty(com))
+                if (string.IsNullOrEmpty(com) && parameters.Length > 1)
                 {
                     com = GetXmlParser().FindCommandByResponse(command+" "+parameters[0]+","+parameters[1],ref isGet);
                 }
@@ -247,8 +247,9 @@ namespace SydaLia.Protocols
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                Console.WriteLine(ex.Message);
             }
         }
 

@@ -70,6 +70,8 @@ namespace VP728.Tests
             Assert.Equal("VID", p.GetCommand("VIDEO", true, false));
             Assert.Equal("#VID 3\r", p.GetSetCommand("VIDEO", "3"));
             Assert.Equal("#VID?\r", p.GetCommand("VIDEO", null, true, true));
+            Assert.Equal("#VID?\r", p.GetCommand("VIDEO", new string[0], true, true));
+            Assert.Equal("#2@VID?\r", p.GetCommand("VIDEO", new string[0], true, true, 2));
             Assert.Equal("#VID 1,3\r", p.GetCommand("VIDEO", new[] { "1", "3" }, false, true));
             Assert.Equal("#2@VID 1,3\r", p.GetCommand("VIDEO", new[] { "1", "3" }, false, true, 2));
             Assert.Equal("#SECUR?\r", Ascii(p.security()));
@@ -109,6 +111,8 @@ namespace VP728.Tests
             Assert.Equal("#ROUTE 1,2,3\r", p.GetCommand("ROUTE", new[] { "1", "2", "3" }, false, true));
             Assert.Equal("#3@ROUTE 1,2,3\r", p.GetCommand("ROUTE", new[] { "1", "2", "3" }, false, true, 3));
             Assert.Equal("#3@VID?\r", p.GetCommand("VIDEO", null, true, true, 3));
+            Assert.Equal("#VID?\r", p.GetCommand("VIDEO", new string[0], true, true));
+            Assert.Equal("#3@VID?\r", p.GetCommand("VIDEO", new string[0], true, true, 3));
 
             var seen = new List<string>();
             p.dataReceived += (data, type, kid) => seen.Add(type + ":" + string.Join("|", data) + ":" + kid);
@@ -116,9 +120,11 @@ namespace VP728.Tests
             p.parseData("~02@VID 4 OK\r\n");
             p.parseData("~01@ROUTE 1,2,3 OK\r\n");
             p.parseData("no answer\r\n");
+            p.parseData("~02@VID\r\n");
+            p.parseData("~03@MUTE 1 OK\r\n");
 
             Assert.True(p.handShakeReceived);
-            Assert.Equal(new[] { "HANDSHAKE:OK:1", "VIDEO:4:2", "ROUTE:1|2|3:1" }, seen);
+            Assert.Equal(new[] { "HANDSHAKE:OK:1", "VIDEO:4:2", "ROUTE:1|2|3:1", "VIDEO::2", ":1:3" }, seen);
 
             p.parseData("~01@SECUR ON\r\n");
             Assert.Equal(Protocol.SECURITY.ON, p.securityReceived);
@@ -138,6 +144,8 @@ namespace VP728.Tests
             Assert.Equal("Z 1 21", p.GetCommand("WINDOW_SOURCE", true, false));
             Assert.Equal("Y 0 21 3\r", p.GetSetCommand("WINDOW_SOURCE", "3"));
             Assert.Equal("Y 1 21\r", p.GetCommand("WINDOW_SOURCE", null, true, true));
+            Assert.Equal("Y 1 21\r", p.GetCommand("WINDOW_SOURCE", new string[0], true, true));
+            Assert.Equal("Y 1 21\r", p.GetCommand("WINDOW_SOURCE", new string[0], true, true, 7));
             Assert.Equal("Y 0 21 3\r", p.GetCommand("WINDOW_SOURCE", new[] { "3" }, false, true));
             Assert.Equal("Y 0 21 3 1\r", p.GetCommand("WINDOW_SOURCE", new[] { "3", "1" }, false, true, 7));
 
