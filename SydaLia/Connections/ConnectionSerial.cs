@@ -17,6 +17,7 @@ namespace SydaLia.Connections
         private ConnectionParamSerial serialParams;
         private SerialPort serialPort;
         private byte[] _answer = new byte[0];
+        private readonly object answerLock = new object();
         private int _packetSize = 40;
         public bool _isConnected = false;
 
@@ -98,12 +99,13 @@ namespace SydaLia.Connections
             
             try
             {
-                SerialPort portConn = new SerialPort(port, 9600);
-                portConn.Open();
-                byte[] command = new byte[] { 0x38, 0x80, 0x83, 0x81 };
-                portConn.Write(command, 0, 4);
-                portConn.Close();
-
+                using (SerialPort portConn = new SerialPort(port, 9600))
+                {
+                    portConn.Open();
+                    byte[] command = new byte[] { 0x38, 0x80, 0x83, 0x81 };
+                    portConn.Write(command, 0, 4);
+                    portConn.Close();
+                }
             }
             catch
             { }
@@ -167,9 +169,12 @@ namespace SydaLia.Connections
                     {
                         ParseData(answer);
                     }
-                    Array.Resize(ref _answer, answer.Length);
-                    byte[] answerbytes = Encoding.ASCII.GetBytes(answer);
-                    Array.Copy(answerbytes, _answer, answer.Length);
+                    lock (answerLock)
+                    {
+                        Array.Resize(ref _answer, answer.Length);
+                        byte[] answerbytes = Encoding.ASCII.GetBytes(answer);
+                        Array.Copy(answerbytes, _answer, answer.Length);
+                    }
                 }
                 else
                 {
@@ -191,9 +196,12 @@ namespace SydaLia.Connections
                     #endregion
 
                     ParseData(ref temp);
-                    int origBufferSize = _answer.Length;
-                    Array.Resize(ref _answer, origBufferSize + temp.Length);
-                    Array.Copy(temp, 0, _answer, origBufferSize, temp.Length);
+                    lock (answerLock)
+                    {
+                        int origBufferSize = _answer.Length;
+                        Array.Resize(ref _answer, origBufferSize + temp.Length);
+                        Array.Copy(temp, 0, _answer, origBufferSize, temp.Length);
+                    }
                     if (serialPort.BytesToRead > 0)
                         ReceiveData();
                 }
@@ -270,7 +278,7 @@ namespace SydaLia.Connections
                 {
                     try
                     {
-                        _answer = new byte[0];
+                        lock (answerLock) _answer = new byte[0];
                         sizeToSend = _packetSize + 6;
                         i = 0;
                         filesize = data.Length;
@@ -314,7 +322,7 @@ namespace SydaLia.Connections
                                 Console.WriteLine("Serial Response Time Out");
                             }
                             string answerString = System.Text.Encoding.ASCII.GetString(_answer);
-                            _answer = new byte[0];
+                            lock (answerLock) _answer = new byte[0];
                            
                             if (!answerString.Contains("OK"))
                             {
@@ -375,7 +383,7 @@ namespace SydaLia.Connections
             try
             {
                 
-                _answer = new byte[0];
+                lock (answerLock) _answer = new byte[0];
                 Console.WriteLine("W:" + data);
 
                 serialPort.WriteTimeout = (int)(waitForResponseSeconds * 1000);
@@ -419,7 +427,7 @@ namespace SydaLia.Connections
                 {
                     try
                     {
-                        _answer = new byte[0];
+                        lock (answerLock) _answer = new byte[0];
                         int sizeToSend = _packetSize + 6;
                         int i = 0;
                         int filesize = data.Length;
@@ -434,7 +442,7 @@ namespace SydaLia.Connections
                             {
                                 break;
                             }
-                            _answer = new byte[0];
+                            lock (answerLock) _answer = new byte[0];
 
                             responseWaitingTimeOut = DateTime.Now.AddSeconds(60);
 
@@ -535,7 +543,7 @@ namespace SydaLia.Connections
                 {
                     try
                     {
-                        _answer = new byte[0];
+                        lock (answerLock) _answer = new byte[0];
                         Console.WriteLine("W:" + data);
                         this.protocol.data_type = Protocol.DATA_TYPE.READ_BYTES;
 
@@ -559,6 +567,7 @@ namespace SydaLia.Connections
                     catch (Exception e)
                     {
                         Console.WriteLine(e.Message);
+                        this.protocol.data_type = Protocol.DATA_TYPE.READ_LINE;
                     }
                 }
                 else

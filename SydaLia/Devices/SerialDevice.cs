@@ -23,7 +23,8 @@ namespace SydaLia.Devices
 
             List<SerialDevice> dev = new List<SerialDevice>();
 
-            foreach (ManagementObject service in searcher.Get())
+            ManagementObjectCollection services = searcher.Get();
+            foreach (ManagementObject service in services)
             {
                 SerialDevice SD = new SerialDevice();
 
@@ -52,7 +53,10 @@ namespace SydaLia.Devices
                     SD.Status = service.GetPropertyValue("Status").ToString();
                 }
                 dev.Add(SD);
+                service.Dispose();
             }
+            services.Dispose();
+            searcher.Dispose();
 
 
 
