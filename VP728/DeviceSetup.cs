@@ -330,7 +330,7 @@ namespace Teltavex
                 XmlReaderSettings settings = new XmlReaderSettings();
                 settings.DtdProcessing = DtdProcessing.Prohibit;
                 settings.XmlResolver = null;
-                using (FileStream fs = new FileStream(filename, System.IO.FileMode.Open))
+                using (FileStream fs = new FileStream(filename, System.IO.FileMode.Open, FileAccess.Read))
                 using (XmlReader reader = XmlReader.Create(fs, settings))
                 {
                     device = (DeviceSetup)ser.Deserialize(reader);

@@ -47,7 +47,7 @@ namespace Teltavex
             {30 ,"1080i@60" },
             {31 ,"1080p@50" },
             {32 , "1080p@60" },
-            {33 , "408p@59.94" },
+            {33 , "480p@59.94" },
             {34 ,"720p@59.94" },
             {35 , "1080i@59.94" },
             {36 , "1080p@23.98" },
@@ -163,7 +163,7 @@ namespace Teltavex
             {
                 return outString;
             }
-            return outString;
+            return string.Empty;
 
         }
 

@@ -46,7 +46,7 @@ namespace Teltavex
 			{
 				return resName;
 			}
-			return resName;
+			return String.Empty;
 		}
 
 		public static Size GetSizeFromIndex(int index)

@@ -20,6 +20,8 @@ namespace VP728.Tests
             Assert.Equal("1280x720@60", ResolutionDictionary.GetStringFromIndex(11));
             Assert.Equal(11, ResolutionDictionary.GetIndexFromString("1280x720@60"));
             Assert.Equal(new Size(640, 480), ResolutionDictionary.GetSizeFromIndex(33));
+            Assert.Equal("480p@59.94", ResolutionDictionary.GetStringFromIndex(33));
+            Assert.Equal("", ResolutionDictionary.GetStringFromIndex(50));
             Assert.Equal(Size.Empty, ResolutionDictionary.GetSizeFromIndex(50));
             Assert.Equal(0, ResolutionDictionary.GetIndexFromSize(new Size(1920, 1080)));
             Assert.Equal(26, ResolutionDictionary.GetIndexFromSize(new Size(720, 576)));
@@ -37,6 +39,7 @@ namespace VP728.Tests
             Assert.Equal(35, ResolutionDictionary_730.GetIndexFromString("720P@59.94"));
             Assert.Equal(new Size(1920, 1080), ResolutionDictionary_730.GetSizeFromIndex(33));
             Assert.Equal(Size.Empty, ResolutionDictionary_730.GetSizeFromIndex(50));
+            Assert.Equal("", ResolutionDictionary_730.GetStringFromIndex(50));
             Assert.Equal(96, ResolutionDictionary_730.GetIndexFromSize(Size.Empty));
             Assert.Equal(-1, ResolutionDictionary_730.GetIndexFromLine(44));
             Assert.Equal(-1, ResolutionDictionary_730.GetLineFromIndex(50));
@@ -83,6 +86,29 @@ namespace VP728.Tests
             }
             finally
             {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void DeviceSetup_ReadOnlyFileOpenInAViewerStillLoads()
+        {
+            var path = Path.GetTempFileName();
+            try
+            {
+                var saved = new DeviceSetup(2, 9);
+                saved.OutputResolutionIndex = 23;
+                Assert.Equal("OK", DeviceSetup.CreateXml(path, saved));
+                File.SetAttributes(path, FileAttributes.ReadOnly);
+
+                var read = new DeviceSetup(2, 9);
+                using (new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read)) // a viewer that lets others only read
+                    Assert.Equal("OK", DeviceSetup.ReadXml(path, ref read));
+                Assert.Equal(23, read.OutputResolutionIndex);
+            }
+            finally
+            {
+                File.SetAttributes(path, FileAttributes.Normal);
                 File.Delete(path);
             }
         }
