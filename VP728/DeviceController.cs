@@ -231,7 +231,7 @@ namespace Teltavex
         }
 
 
-        public void LoadSetup()
+        public string LoadSetup()
         {
             try
             {
@@ -242,7 +242,7 @@ namespace Teltavex
                     mySetup.PipPosition.Y < 0)))
                 {
                     RefreshPIP();
-                    return;
+                    return "OK";
                 }
 
                 myWindowManger.setOutputSize(mySetup.OutputResolution.Width, mySetup.OutputResolution.Height);
@@ -252,12 +252,6 @@ namespace Teltavex
                     w_factor = 960.0f / mySetup.OutputResolution.Width;
                 
                 }
-
-                float xUnit = (mySetup.PipPosition.X) * ((mySetup.OutputResolution.Width - mySetup.Windows[1].Size.Width) / (float)128.0);
-                mySetup.Windows[1].Position.X = (int)xUnit;
-
-                float yUnit = (mySetup.PipPosition.Y) * ((mySetup.OutputResolution.Height - mySetup.Windows[1].Size.Height) / (float)128.0);
-                mySetup.Windows[1].Position.Y = (int)yUnit;
 
                 float hUnit = (mySetup.OutputResolution.Height * 0.2f) + ((mySetup.PipSize.Height) * (mySetup.OutputResolution.Height * 0.8f / 255));
                 mySetup.Windows[1].Size.Height = (int)hUnit;
@@ -269,6 +263,12 @@ namespace Teltavex
                     wUnit = (mySetup.OutputResolution.Width * 0.2f) + ((mySetup.PipSize.Width) * (mySetup.OutputResolution.Width * 0.3f / 255));
                 }
                 mySetup.Windows[1].Size.Width = (int)wUnit;
+
+                float xUnit = (mySetup.PipPosition.X) * ((mySetup.OutputResolution.Width - mySetup.Windows[1].Size.Width) / (float)128.0);
+                mySetup.Windows[1].Position.X = (int)xUnit;
+
+                float yUnit = (mySetup.PipPosition.Y) * ((mySetup.OutputResolution.Height - mySetup.Windows[1].Size.Height) / (float)128.0);
+                mySetup.Windows[1].Position.Y = (int)yUnit;
 
                 if (mySetup.PipType == PIPType.NONE)
                 {
@@ -361,9 +361,11 @@ namespace Teltavex
                 }
                 myInputList.selectInput(mySetup.Windows[0].Input);
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                return e.Message;
             }
+            return "OK";
         }
 
         private Image GetInputImageFromFile(string filename)
@@ -412,8 +414,8 @@ namespace Teltavex
                 w_factor = (decimal)960 / mySetup.OutputResolution.Width;
             }
 
-            newPosition.X = (int)(128f * ((float)newPosition.X / (mySetup.OutputResolution.Width - newSize.Width)));
-            newPosition.Y = (int)(128f * ((float)newPosition.Y / (mySetup.OutputResolution.Height - newSize.Height)));
+            newPosition.X = (int)(128f * ((float)newPosition.X / Math.Max(1, mySetup.OutputResolution.Width - newSize.Width)));
+            newPosition.Y = (int)(128f * ((float)newPosition.Y / Math.Max(1, mySetup.OutputResolution.Height - newSize.Height)));
 
             decimal myH = (255) * (((decimal)newSize.Height - (decimal)mySetup.OutputResolution.Height * 0.2m) / ((decimal)mySetup.OutputResolution.Height * 0.8m));
             newSize.Height = Math.Min(255, (int)Math.Ceiling(myH));
@@ -484,8 +486,7 @@ namespace Teltavex
             System.Threading.Thread.Sleep(100);
             cmdValue[0] = "2";
             myConnect.SendCommand("PIP_TYPE", cmdValue, false);
-            System.Threading.Thread.Sleep(2500);
-            RefreshPIP();
+            System.Threading.ThreadPool.QueueUserWorkItem(delegate { System.Threading.Thread.Sleep(2500); RefreshPIP(); });
         }
 
         public void PicturePlusPicture()
@@ -502,8 +503,7 @@ namespace Teltavex
             System.Threading.Thread.Sleep(100);
             cmdValue[0] = "1";
             myConnect.SendCommand("PIP_TYPE", cmdValue, false);
-            System.Threading.Thread.Sleep(2500);
-            RefreshPIP();
+            System.Threading.ThreadPool.QueueUserWorkItem(delegate { System.Threading.Thread.Sleep(2500); RefreshPIP(); });
         }
 
         public void PictureInPicture()
@@ -520,8 +520,7 @@ namespace Teltavex
             System.Threading.Thread.Sleep(100);
             cmdValue[0] = "0";
             myConnect.SendCommand("PIP_TYPE", cmdValue, false);
-            System.Threading.Thread.Sleep(2500);
-            RefreshPIP();
+            System.Threading.ThreadPool.QueueUserWorkItem(delegate { System.Threading.Thread.Sleep(2500); RefreshPIP(); });
         }
 
         public void freezeWindow(bool freeze)

@@ -37,6 +37,7 @@ namespace Teltavex
             ConnectionDlg dlg = new ConnectionDlg();
             dlg.protocol = ProtocolName.PTeltavex728;
             dlg.ShowDialog(this);
+            dlg.Dispose(); // the connection it made is not the dialog's to close
             if (dlg.connect == null || !dlg.connect.isConnected())
                 return;
             if (connect != null)
@@ -167,7 +168,9 @@ namespace Teltavex
                 return;
             }
             controller.SetSetup(setup);
-            controller.LoadSetup();
+            result = controller.LoadSetup();
+            if (result != "OK")
+                new ErrorDialog(result, true).ShowDialog(this);
         }
     }
 }

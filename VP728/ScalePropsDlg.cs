@@ -84,6 +84,7 @@ namespace Teltavex
 
         protected override void OnLoad(EventArgs e)
         {
+            base.OnLoad(e);
             this.ignoreEvents = true;
             this.kComboAspectRatio.InitItems();
             this.kComboZoom.InitItems();

@@ -61,6 +61,7 @@ namespace VP728.Tests
         public void Connect_HandsTheLinkToTheController_AndRefreshViewFillsTheSetup()
         {
             ConnectionDlg dlg = Connect(device.Port);
+            Assert.True(dlg.IsDisposed);
             Assert.True(dlg.connect.isConnected());
             Assert.Same(dlg.connect, Ui.Get<Connection>(form, "connect"));
             Assert.True(Ui.Get<ToolStripButton>(form, "btnScale").Enabled);
@@ -93,6 +94,30 @@ namespace VP728.Tests
             int movedByB = moves();
             ClickWindow(0);
             Assert.False(Ui.Pump(() => moves() > movedByB, 1), "a click on A moved window B");
+        }
+
+        [Fact]
+        public void LayoutButtons_SendAtOnce_ReadThePipBackLater_AndAFullWidthPipSitsAtZero()
+        {
+            Connect(device.Port);
+            Assert.True(Refreshed(), "the preview never took the device's output size");
+
+            int readBack = device.Count("Y 1 28");
+            var clicked = System.Diagnostics.Stopwatch.StartNew();
+            Ui.Get<ToolStripButton>(form, "btnPbp").PerformClick();
+            Assert.True(clicked.ElapsedMilliseconds < 1000, "the click held the window for " + clicked.ElapsedMilliseconds + " ms");
+            ExpectSet("Y 0 24 1");
+            ExpectSet("Y 0 26 1");
+            Assert.True(Ui.Pump(() => device.Count("Y 1 28") > readBack), "the PIP was never read back");
+
+            // PIP B dragged as wide as the output, at its left edge
+            Ui.Get<ToolStripButton>(form, "btnPip").PerformClick();
+            Assert.True(Ui.Pump(() => Controller.GetSetup().PipType == PIPType.PicInPic));
+            Controller.LoadSetup();
+            Preview.setWindowLocation(1, 0, 0);
+            Preview.setWindowSize(1, 1024, 384);
+            ClickWindow(1);
+            ExpectSet("Y 0 31 0");
         }
 
         [Fact]

@@ -112,6 +112,37 @@ namespace VP728.Tests
         }
 
         [Fact]
+        public void LoadSetup_PlacesThePipByItsNewSize_AndReportsASetupItCannotShow()
+        {
+            var controller = Ui.Get<DeviceController>(form, "controller");
+            var setup = new DeviceSetup(2, 9);
+            setup.OutputResolution = new Size(800, 600);
+            setup.PipType = PIPType.PicInPic;
+            setup.PipSize = new Size(0, 0);            // the smallest PIP, 160x120
+            setup.PipPosition = new Point(128, 128);   // at the bottom right corner
+            controller.SetSetup(setup);
+            Assert.Equal("OK", controller.LoadSetup());
+            Assert.Equal(new Size(160, 120), setup.Windows[1].Size);
+            Assert.Equal(new Point(640, 480), setup.Windows[1].Position);
+
+            controller.SetSetup(new DeviceSetup(2, 4)); // a setup file with four inputs
+            Assert.NotEqual("OK", controller.LoadSetup());
+        }
+
+        [Fact]
+        public void ScaleDialog_RaisesItsLoadEvent()
+        {
+            using (var dlg = new ScalePropsDlg())
+            {
+                bool loaded = false;
+                dlg.Load += delegate { loaded = true; };
+                dlg.SetSetup(Setup);
+                dlg.Show();
+                Assert.True(loaded);
+            }
+        }
+
+        [Fact]
         public void FreezeAndBlank_SetBothWindowsInTheSetup()
         {
             Click("btnFreeze"); // checked = live picture, so the first click freezes
