@@ -37,7 +37,7 @@ namespace Teltavex
             ConnectionDlg dlg = new ConnectionDlg();
             dlg.protocol = ProtocolName.PTeltavex728;
             dlg.ShowDialog(this);
-            dlg.Dispose(); // the connection it made is not the dialog's to close
+            dlg.Dispose(); // the connection it made stays open
             if (dlg.connect == null || !dlg.connect.isConnected())
                 return;
             if (connect != null)

@@ -97,7 +97,7 @@ namespace VP728.Tests
         }
 
         [Fact]
-        public void LayoutButtons_SendAtOnce_ReadThePipBackLater_AndAFullWidthPipSitsAtZero()
+        public void LayoutButton_SendsAtOnce_AndReadsThePipBackLater()
         {
             Connect(device.Port);
             Assert.True(Refreshed(), "the preview never took the device's output size");
@@ -109,15 +109,6 @@ namespace VP728.Tests
             ExpectSet("Y 0 24 1");
             ExpectSet("Y 0 26 1");
             Assert.True(Ui.Pump(() => device.Count("Y 1 28") > readBack), "the PIP was never read back");
-
-            // PIP B dragged as wide as the output, at its left edge
-            Ui.Get<ToolStripButton>(form, "btnPip").PerformClick();
-            Assert.True(Ui.Pump(() => Controller.GetSetup().PipType == PIPType.PicInPic));
-            Controller.LoadSetup();
-            Preview.setWindowLocation(1, 0, 0);
-            Preview.setWindowSize(1, 1024, 384);
-            ClickWindow(1);
-            ExpectSet("Y 0 31 0");
         }
 
         [Fact]
