@@ -24,6 +24,7 @@ namespace SydaLia.Connections
         int localPort = 0;
 
         private byte[] _answer = new byte[0];
+        private readonly object _answerLock = new object();
 
         private int _packetSize = 50;
 
@@ -75,7 +76,6 @@ namespace SydaLia.Connections
             {
                 this.tcpSock = new TcpClient();
                 this.tcpSock.BeginConnect(this.iep.Address, this.iep.Port, ConnectCallback, null);
-                this._isConnected = true;
             }
             catch (Exception ex)
             {
@@ -89,6 +89,7 @@ namespace SydaLia.Connections
             try
             {
                 this.tcpSock.EndConnect(result);
+                this._isConnected = true;
                 //Just start reading asyncronically
                 ReceiveData();
             }
@@ -113,11 +114,13 @@ namespace SydaLia.Connections
             }
             catch
             {
+                Disconnect();
                 return;
             }
             if (read == 0)
             {
                 //No Error but connection closed.
+                Disconnect();
                 MessageBox.Show("The connection has been closed!");
                 return;
             }
@@ -129,19 +132,25 @@ namespace SydaLia.Connections
                 string msg = System.Text.Encoding.ASCII.GetString(TCPBuffer, 0, read);
             
                 ParseData(msg.ToString());
-                Array.Resize(ref _answer, read);
-                Array.Copy(TCPBuffer, _answer, read);
+                lock (_answerLock)
+                {
+                    Array.Resize(ref _answer, read);
+                    Array.Copy(TCPBuffer, _answer, read);
+                }
             }
             else
             {
-                int n = _answer.Length;
+                lock (_answerLock)
+                {
+                    int n = _answer.Length;
 
-                Array.Resize(ref _answer, (n + read));
+                    Array.Resize(ref _answer, (n + read));
 
-                Array.Copy(TCPBuffer, 0, _answer, n, read);
+                    Array.Copy(TCPBuffer, 0, _answer, n, read);
 
 
-                ParseData(ref _answer);
+                    ParseData(ref _answer);
+                }
             }
             Console.WriteLine("READ: " + Encoding.ASCII.GetString(TCPBuffer, 0, read));
             //Keep Readers Reading
@@ -193,7 +202,7 @@ namespace SydaLia.Connections
 
         public override string SendWaitResponse(string data, string responseString, long waitForResponseSeconds)
         {
-            _answer = new byte[0];
+            lock (_answerLock) _answer = new byte[0];
             Send(data);
             DateTime dEnd = DateTime.Now.AddSeconds(waitForResponseSeconds);
             while (dEnd > DateTime.Now)
@@ -218,7 +227,7 @@ namespace SydaLia.Connections
 
         public override byte[] SendWaitResponseBuffer(string data)
         {
-            _answer = new byte[0];
+            lock (_answerLock) _answer = new byte[0];
             protocol.data_type = Protocol.DATA_TYPE.READ_BYTES;
             Send(data);
 
@@ -269,7 +278,7 @@ namespace SydaLia.Connections
             for (int position = 0; position < data.Length && !cancelFileSend; position += _packetSize)
             {
                 byte[] packet = FilePacket(data, position, ++packetNum);
-                _answer = new byte[0];
+                lock (_answerLock) _answer = new byte[0];
                 int tryNum = 3;
                 do
                 {
@@ -300,12 +309,14 @@ namespace SydaLia.Connections
             int packetNum = 0;
             for (int position = 0; position < data.Length && !cancelFileSend; position += _packetSize)
             {
-                _answer = new byte[0];
+                lock (_answerLock) _answer = new byte[0];
                 Send(FilePacket(data, position, ++packetNum));
                 string answer = WaitAnswer(tcpParams.ResponseWaitInSeconds);
                 if (answer.Length == 0)
                 {
                     Console.WriteLine("TCP Response Time Out");
+                    callFilePacketWasSend(0, 0, "TCP Response Time Out");
+                    return "Time Out";
                 }
                 if (answer.ToUpper().Contains("ERR"))
                 {
@@ -342,9 +353,9 @@ namespace SydaLia.Connections
                 NetStream.BeginWrite(data, 0, data.Length, this.WriteCallback, null);
 
             }
-            catch
+            catch (Exception ex)
             {
-
+                Console.WriteLine("Error: Send(): " + ex.Message);
             }
             Console.WriteLine("Send " + Encoding.ASCII.GetString(data, 0, data.Length));
         }
@@ -356,9 +367,9 @@ namespace SydaLia.Connections
                 NetworkStream NetStream = this.tcpSock.GetStream();
                 NetStream.EndWrite(result);
             }
-            catch
+            catch (Exception ex)
             {
-
+                Console.WriteLine("Error: Send(): " + ex.Message);
             }
         }
 

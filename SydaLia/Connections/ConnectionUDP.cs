@@ -14,6 +14,7 @@ namespace SydaLia.Connections
 
         private bool _isConnected;
         private byte[] _answer = new byte[0];
+        private readonly object _answerLock = new object();
         private int _packetSize = 50;
 
         public UdpClient udpSock;
@@ -97,15 +98,21 @@ namespace SydaLia.Connections
                     string c = System.Text.Encoding.ASCII.GetString(received);
                     ParseData(c.ToString());
 
-                    Array.Resize(ref _answer, received.Length);
-                    Array.Copy(received, _answer, received.Length);
+                    lock (_answerLock)
+                    {
+                        Array.Resize(ref _answer, received.Length);
+                        Array.Copy(received, _answer, received.Length);
+                    }
                 }
                 else
                 {
                     ParseData(ref received);
-                    int oldLength = _answer.Length;
-                    Array.Resize(ref _answer, oldLength + received.Length);
-                    Array.Copy(received, 0, _answer, oldLength, received.Length);
+                    lock (_answerLock)
+                    {
+                        int oldLength = _answer.Length;
+                        Array.Resize(ref _answer, oldLength + received.Length);
+                        Array.Copy(received, 0, _answer, oldLength, received.Length);
+                    }
                 }
 
                 _buffer_data = _answer;
@@ -146,8 +153,9 @@ namespace SydaLia.Connections
                 byte[] b = System.Text.Encoding.ASCII.GetBytes(data);
                 udpSock.Send(b, b.Length, iep);
             }
-            catch
+            catch (Exception e)
             {
+                Console.WriteLine("UDP Error " + e.Message);
             }
         }
 
@@ -155,7 +163,7 @@ namespace SydaLia.Connections
         {
             try
             {
-                _answer = new byte[0];
+                lock (_answerLock) _answer = new byte[0];
                 byte[] b = System.Text.Encoding.ASCII.GetBytes(data);
                 protocol.data_type = Protocol.DATA_TYPE.READ_BYTES;
 
@@ -198,7 +206,7 @@ namespace SydaLia.Connections
 
                 while (position < fileLength && !cancelFileSend)
                 {
-                    _answer = new byte[0];
+                    lock (_answerLock) _answer = new byte[0];
                     dEnd = DateTime.Now.AddSeconds(udpParams.ResponseWaitInSeconds);
                     packetNum++;
                     int packetLength = Math.Min(_packetSize, fileLength - position);
@@ -223,6 +231,8 @@ namespace SydaLia.Connections
                     if (_answer.Length == 0)
                     {
                         Console.WriteLine("UDP Response Time Out");
+                        callFilePacketWasSend(0, 0, "UDP Response Time Out");
+                        return "Time Out";
                     }
 
                     if (System.Text.Encoding.ASCII.GetString(_answer).ToUpper().Contains("ERR"))
@@ -274,7 +284,7 @@ namespace SydaLia.Connections
                     if (cancelFileSend)
                         break;
 
-                    _answer = new byte[0];
+                    lock (_answerLock) _answer = new byte[0];
                     packetNum++;
                     int packetLength = Math.Min(_packetSize, fileLength - position);
                     dataToSend[0] = (byte)(packetNum / 256);
@@ -369,7 +379,7 @@ namespace SydaLia.Connections
         {
             try
             {
-                _answer = new byte[0];
+                lock (_answerLock) _answer = new byte[0];
                 byte[] b = System.Text.Encoding.ASCII.GetBytes(data);
                 udpSock.Send(b, b.Length, iep);
                 DateTime dEnd = DateTime.Now.AddSeconds(waitForResponseSeconds);
@@ -411,8 +421,9 @@ namespace SydaLia.Connections
             {
                 udpSock.Send(data, data.Length, iep);
             }
-            catch
+            catch (Exception e)
             {
+                Console.WriteLine("UDP Error " + e.Message);
             }
         }
 

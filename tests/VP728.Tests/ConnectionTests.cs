@@ -408,6 +408,22 @@ namespace VP728.Tests
                 Assert.Equal(new[] { "TCP Response Time Out" }, errors);
             }
         }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void SendEDIDFile_SilentPeer_StopsAtTheUnansweredPacket(bool tcp)
+        {
+            using (var peer = new FilePeer(tcp, n => null))
+            {
+                peer.Conn.getConnectionParams().ResponseWaitInSeconds = 1;
+                var errors = new List<string>();
+                peer.Conn.FilePacketWasSend += (current, total, error) => errors.Add(error);
+                Assert.Equal("Time Out", peer.Conn.SendEDIDFileWaitResponse(File));
+                Assert.Equal(new[] { Framed(1) }, peer.Packets);
+                Assert.Equal(new[] { (tcp ? "TCP" : "UDP") + " Response Time Out" }, errors);
+            }
+        }
     }
 
     public class ReceiveTests
@@ -433,6 +449,75 @@ namespace VP728.Tests
                     Assert.True(Loopback.WaitFor(() => { lock (kids) return kids.Contains(3); }));
                 }
                 finally { conn.Disconnect(); }
+            }
+        }
+
+        static ConnectionTCP TcpTo(int port)
+        {
+            var c = new ConnectionTCP { protocol = new Protocol3000() };
+            c.addConnectionParams(new ConnectionParamsTCP { ipAddress = IPAddress.Loopback, port = port });
+            c.Connect();
+            return c;
+        }
+
+        [Fact]
+        public void Tcp_IsNotConnected_WhileTheConnectIsPending()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start(1);
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            var queued = Enumerable.Range(0, 3).Select(i => new TcpClient()).ToList(); // fill the accept queue: later connects wait
+            try
+            {
+                queued.ForEach(q => q.ConnectAsync(IPAddress.Loopback, port));
+                Thread.Sleep(300);
+                ConnectionTCP c = TcpTo(port);
+                Thread.Sleep(300);
+                Assert.False(c.tcpSock.Connected);
+                Assert.False(c.isConnected());
+                c.Disconnect();
+            }
+            finally { queued.ForEach(q => q.Close()); listener.Stop(); }
+        }
+
+        [Fact]
+        public void Tcp_ThePeerResets_IsConnectedTurnsFalse()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            try
+            {
+                ConnectionTCP c = TcpTo(((IPEndPoint)listener.LocalEndpoint).Port);
+                TcpClient peer = listener.AcceptTcpClient();
+                Assert.True(Loopback.WaitFor(() => c.isConnected()));
+                peer.LingerState = new LingerOption(true, 0); // close with a reset
+                peer.Close();
+                Assert.True(Loopback.WaitFor(() => !c.isConnected()));
+                c.Disconnect();
+            }
+            finally { listener.Stop(); }
+        }
+
+        [Fact]
+        public void Tcp_ThePeerCloses_IsConnectedTurnsFalse_AndTheUserIsTold()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            Form box = null;
+            try
+            {
+                ConnectionTCP c = TcpTo(((IPEndPoint)listener.LocalEndpoint).Port);
+                TcpClient peer = listener.AcceptTcpClient();
+                Assert.True(Loopback.WaitFor(() => c.isConnected()));
+                peer.Close();
+                Assert.True(Loopback.WaitFor(() => (box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm")) != null));
+                Assert.Equal("The connection has been closed!", Ui.Get<string>(box, "msgbox_text"));
+                Assert.False(c.isConnected());
+            }
+            finally
+            {
+                if (box != null) box.Invoke((Action)box.Close);
+                listener.Stop();
             }
         }
     }
