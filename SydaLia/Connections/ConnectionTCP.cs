@@ -163,7 +163,8 @@ namespace SydaLia.Connections
             try
             {
                 this._isConnected = false;
-                this.tcpSock.Client.Shutdown(SocketShutdown.Both);
+                if (this.tcpSock.Connected)
+                    this.tcpSock.Client.Shutdown(SocketShutdown.Both);
                 this.tcpSock.Close();
             }
             catch (Exception ex)

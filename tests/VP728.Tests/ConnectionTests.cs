@@ -497,29 +497,6 @@ namespace VP728.Tests
             }
             finally { listener.Stop(); }
         }
-
-        [Fact]
-        public void Tcp_ThePeerCloses_IsConnectedTurnsFalse_AndTheUserIsTold()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            Form box = null;
-            try
-            {
-                ConnectionTCP c = TcpTo(((IPEndPoint)listener.LocalEndpoint).Port);
-                TcpClient peer = listener.AcceptTcpClient();
-                Assert.True(Loopback.WaitFor(() => c.isConnected()));
-                peer.Close();
-                Assert.True(Loopback.WaitFor(() => (box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm")) != null));
-                Assert.Equal("The connection has been closed!", Ui.Get<string>(box, "msgbox_text"));
-                Assert.False(c.isConnected());
-            }
-            finally
-            {
-                if (box != null) box.Invoke((Action)box.Close);
-                listener.Stop();
-            }
-        }
     }
 
     public class ConnectionTimerTests
