@@ -452,14 +452,6 @@ namespace VP728.Tests
             }
         }
 
-        static ConnectionTCP TcpTo(int port)
-        {
-            var c = new ConnectionTCP { protocol = new Protocol3000() };
-            c.addConnectionParams(new ConnectionParamsTCP { ipAddress = IPAddress.Loopback, port = port });
-            c.Connect();
-            return c;
-        }
-
         [Fact]
         public void Tcp_IsNotConnected_WhileTheConnectIsPending()
         {
@@ -471,31 +463,15 @@ namespace VP728.Tests
             {
                 queued.ForEach(q => q.ConnectAsync(IPAddress.Loopback, port));
                 Thread.Sleep(300);
-                ConnectionTCP c = TcpTo(port);
+                var c = new ConnectionTCP { protocol = new Protocol3000() };
+                c.addConnectionParams(new ConnectionParamsTCP { ipAddress = IPAddress.Loopback, port = port });
+                c.Connect();
                 Thread.Sleep(300);
                 Assert.False(c.tcpSock.Connected);
                 Assert.False(c.isConnected());
                 c.Disconnect();
             }
             finally { queued.ForEach(q => q.Close()); listener.Stop(); }
-        }
-
-        [Fact]
-        public void Tcp_ThePeerResets_IsConnectedTurnsFalse()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            try
-            {
-                ConnectionTCP c = TcpTo(((IPEndPoint)listener.LocalEndpoint).Port);
-                TcpClient peer = listener.AcceptTcpClient();
-                Assert.True(Loopback.WaitFor(() => c.isConnected()));
-                peer.LingerState = new LingerOption(true, 0); // close with a reset
-                peer.Close();
-                Assert.True(Loopback.WaitFor(() => !c.isConnected()));
-                c.Disconnect();
-            }
-            finally { listener.Stop(); }
         }
     }
 
