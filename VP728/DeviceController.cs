@@ -486,7 +486,8 @@ namespace Teltavex
             System.Threading.Thread.Sleep(100);
             cmdValue[0] = "2";
             myConnect.SendCommand("PIP_TYPE", cmdValue, false);
-            System.Threading.ThreadPool.QueueUserWorkItem(delegate { System.Threading.Thread.Sleep(2500); RefreshPIP(); });
+            System.Threading.Thread.Sleep(2500);
+            RefreshPIP();
         }
 
         public void PicturePlusPicture()
@@ -503,7 +504,8 @@ namespace Teltavex
             System.Threading.Thread.Sleep(100);
             cmdValue[0] = "1";
             myConnect.SendCommand("PIP_TYPE", cmdValue, false);
-            System.Threading.ThreadPool.QueueUserWorkItem(delegate { System.Threading.Thread.Sleep(2500); RefreshPIP(); });
+            System.Threading.Thread.Sleep(2500);
+            RefreshPIP();
         }
 
         public void PictureInPicture()
@@ -520,7 +522,8 @@ namespace Teltavex
             System.Threading.Thread.Sleep(100);
             cmdValue[0] = "0";
             myConnect.SendCommand("PIP_TYPE", cmdValue, false);
-            System.Threading.ThreadPool.QueueUserWorkItem(delegate { System.Threading.Thread.Sleep(2500); RefreshPIP(); });
+            System.Threading.Thread.Sleep(2500);
+            RefreshPIP();
         }
 
         public void freezeWindow(bool freeze)

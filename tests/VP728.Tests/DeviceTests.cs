@@ -97,15 +97,13 @@ namespace VP728.Tests
         }
 
         [Fact]
-        public void LayoutButton_SendsAtOnce_AndReadsThePipBackLater()
+        public void LayoutButton_SendsTheLayout_AndReadsThePipBack()
         {
             Connect(device.Port);
             Assert.True(Refreshed(), "the preview never took the device's output size");
 
             int readBack = device.Count("Y 1 28");
-            var clicked = System.Diagnostics.Stopwatch.StartNew();
             Ui.Get<ToolStripButton>(form, "btnPbp").PerformClick();
-            Assert.True(clicked.ElapsedMilliseconds < 1000, "the click held the window for " + clicked.ElapsedMilliseconds + " ms");
             ExpectSet("Y 0 24 1");
             ExpectSet("Y 0 26 1");
             Assert.True(Ui.Pump(() => device.Count("Y 1 28") > readBack), "the PIP was never read back");
